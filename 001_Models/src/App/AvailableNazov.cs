@@ -1,0 +1,10 @@
+namespace Models.App
+{
+    /// <summary>
+    /// Single name value for lists.
+    /// </summary>
+    public class AvailableNazov
+    {
+        public string Nazov { get; set; }
+    }
+}
