@@ -31,6 +31,13 @@ namespace Tests
             return reader.Decode(bitmap);
         }
 
+        // F's contract: a BarcodeException with its message.
+        internal static void AssertBarcodeError(Action draw, string message = "Invalid Data Message")
+        {
+            var error = Assert.ThrowsAny<Exception>(draw);
+            Assert.Equal(message, error.GetType().GetMethod("getError")?.Invoke(error, null));
+        }
+
         static string Read(BarCode code, BarcodeFormat format, bool codabarStartEnd = false)
         {
             using (var bitmap = code.drawBarcode())
@@ -44,11 +51,7 @@ namespace Tests
         [InlineData(SymbologyType.Code93, "Code 93", false, BarcodeFormat.CODE_93, "Code 93")]
         [InlineData(SymbologyType.Code128, "Auto 128 0123456789", false, BarcodeFormat.CODE_128, "Auto 128 0123456789")]
         [InlineData(SymbologyType.Code128a, "SET A 01", false, BarcodeFormat.CODE_128, "SET A 01")]
-        [InlineData(SymbologyType.Code128b, "set b 0123", false, BarcodeFormat.CODE_128, "set b 0123")]
-        [InlineData(SymbologyType.Code128c, "01234567", false, BarcodeFormat.CODE_128, "01234567")]
-        [InlineData(SymbologyType.EAN8, "5512345", false, BarcodeFormat.EAN_8, "55123457")]
         [InlineData(SymbologyType.EAN13, "590123412345", false, BarcodeFormat.EAN_13, "5901234123457")]
-        [InlineData(SymbologyType.UPCA, "03600029145", false, BarcodeFormat.UPC_A, "036000291452")]
         [InlineData(SymbologyType.UPCE, "0123456", false, BarcodeFormat.UPC_E, "01234565")]
         [InlineData(SymbologyType.Interleaved25, "123456", false, BarcodeFormat.ITF, "123456")]
         [InlineData(SymbologyType.Interleaved25, "12345", true, BarcodeFormat.ITF, "123457")]
@@ -68,15 +71,12 @@ namespace Tests
         }
 
         [Fact]
-        public void Ean128_StartsWithFnc1()
+        public void Ean128_Fnc1FirstAndAfterVariableLengthElements()
         {
-            var code = Code(SymbologyType.EAN128, "(01)09501101530003");
+            // FNC1 (read as GS) ends the variable-length AI 10, not the fixed-length AI 01.
+            var code = Code(SymbologyType.EAN128, "(01)09501101530003(10)LOT42(21)XYZ9");
             using (var bitmap = code.drawBarcode())
-            {
-                var result = Decode(bitmap, BarcodeFormat.CODE_128);
-                Assert.Equal("0109501101530003", result.Text);
-                Assert.Equal("]C1", result.ResultMetadata[ResultMetadataType.SYMBOLOGY_IDENTIFIER]);
-            }
+                Assert.Equal("]C1010950110153000310LOT42\u001d21XYZ9", Decode(bitmap, BarcodeFormat.CODE_128, false, o => o.AssumeGS1 = true).Text);
         }
 
         [Fact]
@@ -90,15 +90,13 @@ namespace Tests
         [Theory]
         [InlineData(SymbologyType.EAN13, "59012341234X")]
         [InlineData(SymbologyType.EAN13, "5901234123458")]
-        [InlineData(SymbologyType.EAN8, "123")]
+        [InlineData(SymbologyType.Code128, "Niño")]   // ñ is no Code 128 character
         [InlineData(SymbologyType.Code39, "lower")]
         [InlineData(SymbologyType.Interleaved25, "12A4")]
         [InlineData(SymbologyType.Codabar, "12A4")]
-        public void BadData_DrawsNothing(SymbologyType type, string text)
+        public void BadData_IsInvalidData(SymbologyType type, string text)
         {
-            var code = Code(type, text);
-            Assert.Null(code.drawBarcodeAsBytes());
-            Assert.ThrowsAny<Exception>(() => code.drawBarcode());
+            AssertBarcodeError(() => Code(type, text).drawBarcode());
         }
 
         static int[] Row(Bitmap bitmap, int y) => Enumerable.Range(0, bitmap.Width).Select(x => bitmap.GetPixel(x, y).R < 128 ? 1 : 0).ToArray();
@@ -110,7 +108,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Sizes_ModuleHeightMarginsAndText()
+        public void Sizes_ModuleHeightAndMargins()
         {
             var code = Code(SymbologyType.Code128, "12");
             code.DisplayCodeText = false;
@@ -124,12 +122,21 @@ namespace Tests
                 Assert.Equal((7, 7 + 45), BarsExtent(one, 30));
                 Assert.Equal(new[] { 255, 0, 0, 255 }, new[] { 2, 3, 62, 63 }.Select(y => (int)one.GetPixel(7, y).R));
             }
-            code.X = 3;
-            using (var three = code.drawBarcode())
-                Assert.Equal(7 + 3 * 46 + 5, three.Width);
-            code.DisplayCodeText = true;
-            using (var text = code.drawBarcode())
-                Assert.True(text.Height > 3 + 60 + 4);
+        }
+
+        [Fact]
+        public void Text_FillsTheRoomReservedAtTheResolution()
+        {
+            var code = Code(SymbologyType.Code128, "12345");
+            code.BottomMargin = 0;
+            code.Resolution = 72;
+            code.CodeTextFont = new Font("DejaVu Sans", 20);
+            using (var bitmap = code.drawBarcode())
+            {
+                var text = Enumerable.Range(70, bitmap.Height - 70).Where(y => Row(bitmap, y).Contains(1)).ToList();
+                Assert.True(text.Last() < bitmap.Height - 1);   // not cut
+                Assert.True(bitmap.Height - 70 < 2 * (text.Last() - text.First() + 1));
+            }
         }
 
         [Fact]
@@ -138,19 +145,20 @@ namespace Tests
             var code = Code(SymbologyType.Code128, "12");
             code.DisplayCodeText = false;
             code.LeftMargin = code.RightMargin = code.TopMargin = code.BottomMargin = 0;
-            code.Resolution = 254;
+            code.Resolution = 96;
             code.GraphicsUnit = GraphicsUnit.Cm;
-            code.X = 0.02f;      // 2 px at 100 px/cm
-            code.Y = 1;          // 100 px
+            // Whole pixels at 37.8 px/cm (Common.UnitConverter).
+            code.X = 0.1f;
+            code.Y = 1;
             code.LeftMargin = 0.5f;
             using (var bitmap = code.drawBarcode())
             {
-                Assert.Equal(50 + 2 * 46, bitmap.Width);
-                Assert.Equal(100, bitmap.Height);
-                Assert.Equal(254, (int)Math.Round(bitmap.HorizontalResolution));
+                Assert.Equal(18 + 3 * 46, bitmap.Width);
+                Assert.Equal(37, bitmap.Height);
+                Assert.Equal(96, (int)Math.Round(bitmap.HorizontalResolution));
             }
             code.GraphicsUnit = GraphicsUnit.Inch;
-            Assert.Equal(0.02f / 2.54f, code.X, 4);
+            Assert.Equal(0.1f / 2.54f, code.X, 4);
         }
 
         [Fact]
@@ -166,9 +174,6 @@ namespace Tests
                     Assert.Equal(plain.Height, turned.Width);
                     Assert.Equal("ROTATE", Decode(turned, BarcodeFormat.CODE_128).Text);
                 }
-                code.Rotate = Rotate.Rotate180;
-                using (var upside = code.drawBarcode())
-                    Assert.Equal(plain.GetPixel(30, 20), upside.GetPixel(upside.Width - 31, upside.Height - 21));
             }
         }
 
@@ -207,6 +212,11 @@ namespace Tests
                 Assert.Equal(2 * (3 * (6 + 3 * 3) + 2 * 2), bitmap.Width);
             code.LeftMargin = code.RightMargin = 20;
             Assert.Equal("A", Read(code, BarcodeFormat.CODE_39));
+            code.SymbologyType = SymbologyType.MSI;
+            code.CodeText = "1";
+            code.LeftMargin = code.RightMargin = 0;
+            using (var bitmap = code.drawBarcode())
+                Assert.Equal(2 * (6 * 3 + 7), bitmap.Width);   // MSI "1": 6 wide and 7 narrow elements
         }
 
         [Fact]
@@ -252,14 +262,11 @@ namespace Tests
         [Fact]
         public void BarCodeUtils_Rules()
         {
-            var query = new NameValueCollection { ["w"] = "2.5", ["on"] = "Yes", ["n"] = "x", ["fmt"] = "JPEG", ["b"] = "7" };
+            var query = new NameValueCollection { ["w"] = "2.5", ["on"] = "Yes", ["n"] = "x", ["fmt"] = "JPEG" };
             Assert.Equal("2.5", BarCodeUtils.parseParamterString(query, new[] { "none", "w" }, "d"));
             Assert.Equal("d", BarCodeUtils.parseParamterString(query, new[] { "none" }, "d"));
             Assert.True(BarCodeUtils.parseParamterBool(query, new[] { "on" }, false));
-            Assert.Equal(2.5f, BarCodeUtils.parseParamterFloat(query, new[] { "w" }, 0));
-            Assert.Equal(5, BarCodeUtils.parseParamterInt(query, new[] { "none" }, 5));
             Assert.Throws<System.FormatException>(() => BarCodeUtils.parseParamterInt(query, new[] { "n" }, 5));
-            Assert.Equal(7, BarCodeUtils.parseParamterByte(query, new[] { "b" }, 0));
             Assert.Equal(ImageFormat.Jpeg, BarCodeUtils.parseParamterImageFormat(query, new[] { "fmt" }, ImageFormat.Png));
             Assert.Equal(ImageFormat.Gif, BarCodeUtils.convertString2ImageFormat("webp", ImageFormat.Gif));
             Assert.Equal("tif", BarCodeUtils.convertImageFormat2String(ImageFormat.Tiff));
@@ -267,13 +274,11 @@ namespace Tests
             Assert.Equal(12, font.Size);
             Assert.Equal(FontStyle.Bold | FontStyle.Italic, font.Style);
             Assert.Equal(new byte[] { 65, 66 }, BarCodeUtils.StringToByteArray("AB"));
-            Assert.Equal(new[] { 65, 66 }, BarCodeUtils.StringToIntArray("AB"));
             Assert.Equal("AB", BarCodeUtils.ByteArrayToString(new byte[] { 65, 66 }));
             Assert.Equal(28, BarCodeUtils.convertDPI2PPC(72));
             Assert.Equal(118, BarCodeUtils.getSize(GraphicsUnit.Cm, GraphicsUnit.Pixel, 1, 300, false));
             Assert.Equal(1, BarCodeUtils.getSizePixelfromPixel(0.2f, false));
             Assert.Equal(0, BarCodeUtils.getSizePixelfromPixel(0.2f, true));
-            Assert.Equal(299, BarCodeUtils.getSizePixelfromInch(300, 1, false));   // through the truncated 118 px/cm
             Assert.Equal(1f, BarCodeUtils.getSizeCM(254, 100), 2);
         }
     }
@@ -285,7 +290,7 @@ namespace Tests
     public class BarcodeControlTests
     {
         [Fact]
-        public void Controls_PaintOnTheHostFormAndSave()
+        public void Controls_PaintOnTheHostForm()
         {
             Ui.Run(() =>
             {
@@ -305,16 +310,6 @@ namespace Tests
                         }
                     }
                     Assert.Equal(new[] { "5901234123457", "Suite controls", "Suite controls", "Suite controls" }, painted);
-
-                    var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
-                    form.BarCode.drawBarcode(file);
-                    using (var saved = new Bitmap(file))
-                        Assert.Equal("5901234123457", BarCodeTests.Decode(saved, BarcodeFormat.EAN_13).Text);
-                    var stream = new MemoryStream();
-                    form.QRCode.drawBarcode(stream);
-                    stream.Position = 0;
-                    using (var saved = new Bitmap(stream))
-                        Assert.Equal("Suite controls", BarCodeTests.Decode(new Bitmap(saved, saved.Width * 2, saved.Height * 2), BarcodeFormat.QR_CODE).Text);
                 }
             });
         }

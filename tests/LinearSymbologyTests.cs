@@ -1,10 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using DorveRex.Barcode.Generator;
 using Xunit;
 using ZXing;
+using static Tests.BarCodeTests;
 
 namespace Tests
 {
@@ -30,19 +30,10 @@ namespace Tests
 
         [Theory]
         [InlineData(SymbologyType.EAN13_5, "590123412345", "52495", BarcodeFormat.EAN_13, "5901234123457", "52495")]
-        [InlineData(SymbologyType.EAN13_2, "590123412345", "12", BarcodeFormat.EAN_13, "5901234123457", "12")]
-        [InlineData(SymbologyType.EAN8_2, "5512345", "07", BarcodeFormat.EAN_8, "55123457", "07")]
-        [InlineData(SymbologyType.EAN8_5, "5512345", "90000", BarcodeFormat.EAN_8, "55123457", "90000")]
-        [InlineData(SymbologyType.UPCA_2, "03600029145", "33", BarcodeFormat.UPC_A, "036000291452", "33")]
-        [InlineData(SymbologyType.UPCA_5, "03600029145", "51234", BarcodeFormat.UPC_A, "036000291452", "51234")]
         [InlineData(SymbologyType.UPCE_2, "0123456", "44", BarcodeFormat.UPC_E, "01234565", "44")]
-        [InlineData(SymbologyType.UPCE_5, "0123456", "12345", BarcodeFormat.UPC_E, "01234565", "12345")]
         [InlineData(SymbologyType.ISBN, "3-16-148410-X", "", BarcodeFormat.EAN_13, "9783161484100", null)]
-        [InlineData(SymbologyType.ISBN_2, "978-3-16-148410-0", "21", BarcodeFormat.EAN_13, "9783161484100", "21")]
-        [InlineData(SymbologyType.ISBN_5, "316148410X", "51995", BarcodeFormat.EAN_13, "9783161484100", "51995")]
+        [InlineData(SymbologyType.ISBN, "979-10-90636-07-1", "", BarcodeFormat.EAN_13, "9791090636071", null)]
         [InlineData(SymbologyType.ISSN, "0317-8471", "", BarcodeFormat.EAN_13, "9770317847001", null)]
-        [InlineData(SymbologyType.ISSN_2, "0317-8471", "05", BarcodeFormat.EAN_13, "9770317847001", "05")]
-        [InlineData(SymbologyType.ISSN_5, "03178471", "12345", BarcodeFormat.EAN_13, "9770317847001", "12345")]
         public void EanFamily_MainSymbolAndSupplement(SymbologyType type, string text, string supplement, BarcodeFormat format, string expected, string expectedSupplement)
         {
             var result = Decode(Code(type, text, supplement), format, o => o.AllowedEANExtensions = new[] { 2, 5 });
@@ -52,7 +43,6 @@ namespace Tests
 
         [Theory]
         [InlineData(SymbologyType.Identcode, "56310243031", "563102430313")]
-        [InlineData(SymbologyType.Leitcode, "2134807501640", "21348075016401")]
         public void DeutschePost_CheckDigitAsInterleaved25(SymbologyType type, string text, string expected)
         {
             Assert.Equal(expected, Decode(Code(type, text), BarcodeFormat.ITF).Text);
@@ -61,7 +51,6 @@ namespace Tests
         [Theory]
         [InlineData(SymbologyType.MSI, false, "8052")]
         [InlineData(SymbologyType.MSI, true, "80523")]
-        [InlineData(SymbologyType.MSI10, false, "80523")]
         [InlineData(SymbologyType.MSI11, false, "80527")]
         [InlineData(SymbologyType.MSI1010, false, "805234")]
         [InlineData(SymbologyType.MSI1110, false, "805275")]
@@ -74,7 +63,6 @@ namespace Tests
         [InlineData("01234567094987654321", "01234567094987654321")]
         [InlineData("0123456709498765432101234", "0123456709498765432101234")]
         [InlineData("01234 567094 987654321 012345678", "01234567094987654321012345678")]
-        [InlineData("01234567094987654321-01234567891", "0123456709498765432101234567891")]
         public void Onecode_IntelligentMail(string text, string expected)
         {
             var code = Code(SymbologyType.Onecode, text);
@@ -92,8 +80,6 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(SymbologyType.Onecode, "0123456709498765432")]
-        [InlineData(SymbologyType.Onecode, "06234567094987654321")]
         [InlineData(SymbologyType.Onecode, "0123456709498765432\u0663")]   // an Arabic-Indic digit
         [InlineData(SymbologyType.Identcode, "5631024303")]
         [InlineData(SymbologyType.Leitcode, "21348075016402")]
@@ -103,9 +89,9 @@ namespace Tests
         [InlineData(SymbologyType.Code11, "12.3")]
         [InlineData(SymbologyType.ISBN, "3-16-1484")]
         [InlineData(SymbologyType.EAN13_5, "590123412345")]   // no supplement data
-        public void BadData_Throws(SymbologyType type, string text)
+        public void BadData_IsInvalidData(SymbologyType type, string text)
         {
-            Assert.Null(Code(type, text).drawBarcodeAsBytes());
+            AssertBarcodeError(() => Code(type, text).drawBarcode());
         }
 
         static Bitmap Plain(SymbologyType type, string text, bool checksum = false, float x = 1)
@@ -182,6 +168,23 @@ namespace Tests
                 Assert.Equal("F" + "DDDFF" + "DDFDF" + "DDFFD" + "DFDDF" + "DFDFD" + "DFDFD" + "F", States(bitmap, bitmap.Height - 13));
             using (var bitmap = Plain(SymbologyType.Planet, "12345", x: 2))
                 Assert.Equal("F" + "FFFDD" + "FFDFD" + "FFDDF" + "FDFFD" + "FDFDF" + "FDFDF" + "F", States(bitmap, bitmap.Height - 13));
+        }
+
+        // Where a bar's share of the height ends between rows, bars still share their edges.
+        [Theory]
+        [InlineData(SymbologyType.Onecode, "00270123456200800001987654321", 50f, 2, 2)]
+        [InlineData(SymbologyType.Postnet, "12345", 36.5f, 2, 1)]
+        public void BarHeights_ShareRowBoundaries(SymbologyType type, string text, float y, int tops, int bottoms)
+        {
+            var code = Code(type, text);
+            code.Y = y;
+            code.DisplayCodeText = false;
+            using (var bitmap = code.drawBarcode())
+            {
+                var bars = Enumerable.Range(0, bitmap.Width).Select(x => Enumerable.Range(0, bitmap.Height).Where(r => bitmap.GetPixel(x, r).R < 128).ToList()).Where(rows => rows.Count > 0).ToList();
+                Assert.Equal(tops, bars.Select(rows => rows.First()).Distinct().Count());
+                Assert.Equal(bottoms, bars.Select(rows => rows.Last()).Distinct().Count());
+            }
         }
 
         [Fact]

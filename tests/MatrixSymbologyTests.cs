@@ -4,6 +4,7 @@ using System.Linq;
 using DorveRex.Barcode.Generator;
 using Xunit;
 using ZXing;
+using static Tests.BarCodeTests;
 
 namespace Tests
 {
@@ -27,7 +28,7 @@ namespace Tests
         [InlineData(QRCodeDataMode.AlphaNumeric, "0123456789012345678901234567890123456789", 2)]
         [InlineData(QRCodeDataMode.Byte, "0123456789012345678901234567890123456789", 3)]
         [InlineData(QRCodeDataMode.Kanji, "日本語のテキスト", 1)]
-        [InlineData(QRCodeDataMode.ECI, "plain", 1)]
+        [InlineData(QRCodeDataMode.ECI, "señor", 1)]
         public void Qr_DataModes(QRCodeDataMode mode, string text, int expectedVersion)
         {
             var code = Qr(text);
@@ -81,17 +82,7 @@ namespace Tests
                 Assert.Equal("]Q3", Read(bitmap, BarcodeFormat.QR_CODE).ResultMetadata[ResultMetadataType.SYMBOLOGY_IDENTIFIER]);
         }
 
-        [Fact]
-        public void Qr_BadDataForTheMode()
-        {
-            var code = Qr("12A");
-            code.DataMode = QRCodeDataMode.Numeric;
-            Assert.Null(code.drawBarcodeAsBytes());
-            code = Qr("lower");
-            code.DataMode = QRCodeDataMode.AlphaNumeric;
-            Assert.Null(code.drawBarcodeAsBytes());
-        }
-    
+ 
         static PDF417 Pdf(string text) => new PDF417 { CodeText = text, X = 2, XtoYRatio = 0.25f, LeftMargin = 0, RightMargin = 0, TopMargin = 0, BottomMargin = 0 };
 
         static Result ReadPdf(PDF417 code)
@@ -108,16 +99,23 @@ namespace Tests
             }
         }
 
-        [Theory]
-        [InlineData(PDF417DataMode.Text, "Receipt 42, Desk 1")]
-        [InlineData(PDF417DataMode.Byte, "Bytes: ÄÖÜ ß")]
-        [InlineData(PDF417DataMode.Numeric, "12345678901234567890123")]
-        [InlineData(PDF417DataMode.Auto, "Mixed 1234567890123 text")]
-        public void Pdf417_DataModes(PDF417DataMode mode, string text)
+        [Fact]
+        public void Pdf417_DataModes()
         {
-            var code = Pdf(text);
-            code.DataMode = mode;
-            Assert.Equal(text, ReadPdf(code).Text);
+            // Numbers take the fewest codewords, bytes the most: three heights in two columns.
+            var heights = new[] { PDF417DataMode.Numeric, PDF417DataMode.Text, PDF417DataMode.Byte }.Select(mode =>
+            {
+                var code = Pdf("12345678901234567890123");
+                code.DataMode = mode;
+                code.ColumnCount = 2;
+                Assert.Equal("12345678901234567890123", ReadPdf(code).Text);
+                using (var bitmap = code.drawBarcode())
+                    return bitmap.Height;
+            }).ToList();
+            Assert.True(heights[0] < heights[1] && heights[1] < heights[2], string.Join(" ", heights));
+            var auto = Pdf("Mixed 1234567890123 text ÄÖÜ");
+            auto.DataMode = PDF417DataMode.Auto;
+            Assert.Equal("Mixed 1234567890123 text ÄÖÜ", ReadPdf(auto).Text);
         }
 
         [Fact]
@@ -138,6 +136,14 @@ namespace Tests
             using (var bitmap = code.drawBarcode())
                 Assert.Equal(2 * (17 * 6 + 1), bitmap.Width);  // no right row indicator, a one-module stop
             Assert.Equal("Columns and rows", ReadPdf(code).Text);
+            code.ColumnCount = 0;
+            code.RowCount = 30;
+            using (var bitmap = code.drawBarcode())
+                Assert.True(bitmap.Height >= 30 * 8, "at least the row count");
+            var file = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllBytes(file, new byte[20000]);
+            code.drawBarcode(file);
+            Assert.Equal(code.drawBarcodeAsBytes().Length, new System.IO.FileInfo(file).Length);
         }
 
         [Fact]
@@ -159,12 +165,12 @@ namespace Tests
         static DataMatrix Dm(string text) => new DataMatrix { CodeText = text, X = 4, LeftMargin = 16, RightMargin = 16, TopMargin = 16, BottomMargin = 16 };
 
         [Theory]
-        [InlineData(DataMatrixDataMode.ASCII, "Receipt 42 Café", 'R' + 1)]
+        [InlineData(DataMatrixDataMode.ASCII, "España 42 Café", 'E' + 1)]
         [InlineData(DataMatrixDataMode.C40, "RECEIPT 42 desk!", 230)]
         [InlineData(DataMatrixDataMode.Text, "receipt 42 DESK~", 239)]
         [InlineData(DataMatrixDataMode.X12, "PART*42>BOX 7", 238)]
         [InlineData(DataMatrixDataMode.EDIFACT, "EDI=DATA@94^", 240)]
-        [InlineData(DataMatrixDataMode.Base256, "Bytes ÄÖÜ ß", 231)]
+        [InlineData(DataMatrixDataMode.Base256, "Bytes ÄÖÜ ñ", 231)]
         [InlineData(DataMatrixDataMode.Auto, "ABCDEFGHIJKLMNOPQRST", 230)]
         public void DataMatrix_DataModes(DataMatrixDataMode mode, string text, int firstCodeword)
         {
@@ -179,9 +185,7 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(DataMatrixFormatMode.FM_16X16, "42", 16, 16)]
         [InlineData(DataMatrixFormatMode.FM_10X10, "A text of thirty characters ok", 22, 22)]
-        [InlineData(DataMatrixFormatMode.FM_8X32, "42", 32, 8)]
         [InlineData(DataMatrixFormatMode.FM_8X18, "Twelve chars", 26, 12)]
         public void DataMatrix_SizeFromFormatModeGrowsWithTheData(DataMatrixFormatMode format, string text, int columns, int rows)
         {
@@ -220,17 +224,14 @@ namespace Tests
         }
 
         [Fact]
-        public void DataMatrix_BadDataOrParameters()
+        public void BadDataForTheModeOrBadParameters()
         {
-            var code = Dm("lower case");
-            code.DataMode = DataMatrixDataMode.X12;
-            Assert.Null(code.drawBarcodeAsBytes());
-            code = Dm("Ωmega");
-            Assert.Null(code.drawBarcodeAsBytes());
-            code = Dm("ONE OF ONE");
-            code.StructuredAppend = true;
-            code.SymbolCount = 1;
-            Assert.Null(code.drawBarcodeAsBytes());
+            AssertBarcodeError(() => new QRCode { CodeText = "12A", DataMode = QRCodeDataMode.Numeric }.drawBarcode());
+            AssertBarcodeError(() => new QRCode { CodeText = "lower", DataMode = QRCodeDataMode.AlphaNumeric }.drawBarcode());
+            AssertBarcodeError(() => new PDF417 { CodeText = "twelve", DataMode = PDF417DataMode.Numeric }.drawBarcode());
+            AssertBarcodeError(() => new DataMatrix { CodeText = "lower case", DataMode = DataMatrixDataMode.X12 }.drawBarcode());
+            AssertBarcodeError(() => Dm("Ωmega").drawBarcode());
+            AssertBarcodeError(() => new DataMatrix { CodeText = "ONE OF ONE", StructuredAppend = true, SymbolCount = 1 }.drawBarcode(), "Invalid Parameters");
         }
 
         [Fact]

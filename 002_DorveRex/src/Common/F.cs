@@ -21,7 +21,11 @@ namespace Common {
     /// type code it does not know, ERR_MSG_INVALID_PARAMETERS.
     /// </summary>
     internal class F {
-        private const char FNC1_CHAR = '\u00f1';
+        // FNC1 within the data: a noncharacter, so that no text stands for it. Code 128 hands it
+        // to ZXing.Net's writer as its own FNC1 escape, U+00F1.
+        private const char FNC1_CHAR = '\uffff';
+        // GS1 application identifiers of a predefined length, by their first two digits.
+        private const string GS1_FIXED = "00 01 02 03 04 11 12 13 14 15 16 17 18 19 20 31 32 33 34 35 36 41";
         private const string CODE39_CHARS = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ-. $/+%";
         private const string CODABAR_CHARS = "0123456789-$:/.+ABCD";
 
@@ -68,7 +72,7 @@ namespace Common {
         private static int drawCount;
 
         public void setType(int value) { type = value; }
-        public void setData(string value) { data = value ?? ""; }
+        public void setData(string value) { data = value; }
         public void setAddCheckSum(bool value) { addCheckSum = value; }
         public void setAutoResizing(bool value) { autoResizing = value; }
         public void setUOM(int value) { uom = value; }
@@ -84,7 +88,7 @@ namespace Common {
         public void setBarcodeHeight(float value) { barcodeHeight = value; }
         public void setShowText(bool value) { showText = value; }
         public void setTextFont(Font value) { textFont = value; }
-        public void setSData(string value) { sData = value ?? ""; }
+        public void setSData(string value) { sData = value; }
         public void setSupSpace(float value) { supSpace = value; }
         public void setI(float value) { i = value; }
         public void setN(float value) { n = value; }
@@ -118,8 +122,8 @@ namespace Common {
         /// draw, at the top (messagePosition 0) or the bottom (1) of the image.
         /// </summary>
         public void isTrial(bool value) { trial = value; }
-        public void displayFrequency(int value) { frequency = Math.Max(1, value); }
-        public void messageContent(string value) { message = value ?? ""; }
+        public void displayFrequency(int value) { frequency = value; }
+        public void messageContent(string value) { message = value; }
         public void messageFontStyle(Font value) { messageFont = value; }
         public void messageColor(Color value) { messageFontColor = value; }
         public void messagePosition(int value) { messageAt = value; }
@@ -151,15 +155,6 @@ namespace Common {
             }
             bitmap.SetResolution(resolution, resolution);
             return bitmap;
-        }
-
-        /// <summary>
-        /// A size in the unit of setUOM, in pixels.
-        /// </summary>
-        private float Pixels(float size) {
-            if (uom == UnitConverter.UnitOfMeasure_CM) return size * resolution / 2.54f;
-            if (uom == UnitConverter.UnitOfMeasure_Inch) return size * resolution;
-            return size;
         }
 
         private static BarcodeException InvalidData() {
@@ -255,8 +250,7 @@ namespace Common {
                 case 26: {
                     var body = text;
                     if (symbology == 26 || fnc1Mode == 1) {
-                        human = text;
-                        body = FNC1_CHAR + text.Replace("(", "").Replace(")", "");
+                        body = FNC1_CHAR + Gs1(text);
                     } else if (fnc1Mode == 2) {
                         body = applicationIndicator.ToString() + FNC1_CHAR + text;
                     }
@@ -264,7 +258,7 @@ namespace Common {
                     human = human.Replace(FNC1_CHAR.ToString(), "");
                     var hints = new Dictionary<EncodeHintType, object>();
                     if (symbology >= 23 && symbology <= 25) hints[EncodeHintType.FORCE_CODE_SET] = "ABC".Substring(symbology - 23, 1);
-                    return Encode(new ZXing.OneD.Code128Writer(), body, hints);
+                    return Encode(new ZXing.OneD.Code128Writer(), body.Replace(FNC1_CHAR, '\u00f1'), hints);
                 }
                 case 7:
                     return Ean(text, 7, new ZXing.OneD.EAN8Writer(), out human);
@@ -303,6 +297,20 @@ namespace Common {
                 default:
                     throw new BarcodeException(BarcodeException.ERR_MSG_INVALID_PARAMETERS);
             }
+        }
+
+        /// <summary>
+        /// GS1 element strings, "(AI)data" one after another, without their brackets; an element
+        /// whose AI is not of a predefined length ends with FNC1 when another follows it.
+        /// </summary>
+        private static string Gs1(string text) {
+            var elements = text.Replace(")", "").Split('(');
+            var result = new StringBuilder(elements[0]);
+            for (int k = 1; k < elements.Length; k++) {
+                result.Append(elements[k]);
+                if (k < elements.Length - 1 && (elements[k].Length < 2 || GS1_FIXED.IndexOf(elements[k].Substring(0, 2)) < 0)) result.Append(FNC1_CHAR);
+            }
+            return result.ToString();
         }
 
         private bool[] Ean(string text, int length, ZXing.OneD.OneDimensionalCodeWriter writer, out string human) {
@@ -408,7 +416,7 @@ namespace Common {
                     if (type == 32 || type == 34 || type == 35 || (type == 31 && addCheckSum)) body += MsiMod10(body);
                     if (type == 34) body += MsiMod10(body);
                     human = body;
-                    return Elements(Encode(new ZXing.OneD.MSIWriter(), body), false, 0);
+                    return Elements(Encode(new ZXing.OneD.MSIWriter(), body), true, 0);
                 }
                 case 8: case 9: case 11: case 12: case 41: case 42: case 44: case 45: {
                     int main = type <= 9 ? 7 : type <= 12 ? 10 : type <= 42 ? 40 : 43;
@@ -418,14 +426,17 @@ namespace Common {
                 }
                 case 13: case 14: case 46:
                 case 15: case 16: case 47: {
-                    // ISBN: 978 and the ISBN's first 9 digits; ISSN: 977, its first 7 digits and 00;
-                    // each with a new EAN-13 check digit.
+                    // A 13-digit ISBN of 978 or 979 (ISSN: 977) as it is; else 978 and the ISBN's
+                    // first 9 digits, or 977, the ISSN's first 7 digits and 00, each with a new
+                    // EAN-13 check digit.
                     var digits = new string(text.Where(c => c != '-' && c != ' ').ToArray());
                     bool isbn = type == 13 || type == 14 || type == 46;
-                    if (digits.Length == 13 && digits.StartsWith(isbn ? "978" : "977")) digits = digits.Substring(3);
-                    int take = isbn ? 9 : 7;
-                    if (digits.Length < take || !AllDigits(digits.Substring(0, take))) throw InvalidData();
-                    elements = Elements(EncodeLinear(10, (isbn ? "978" : "977") + digits.Substring(0, take) + (isbn ? "" : "00"), out human, out var two, out var gap), false, 0);
+                    if (digits.Length != 13 || !(isbn ? digits.StartsWith("978") || digits.StartsWith("979") : digits.StartsWith("977"))) {
+                        int take = isbn ? 9 : 7;
+                        if (digits.Length < take || !AllDigits(digits.Substring(0, take))) throw InvalidData();
+                        digits = (isbn ? "978" : "977") + digits.Substring(0, take) + (isbn ? "" : "00");
+                    }
+                    elements = Elements(EncodeLinear(10, digits, out human, out var two, out var gap), false, 0);
                     if (type != 13 && type != 15) supplement = Supplement(type == 46 || type == 16 ? 2 : 5);
                     return elements;
                 }
@@ -630,7 +641,6 @@ namespace Common {
                 while (k + run <= end && modules[k + run] == modules[k]) run++;
                 bool interval = gap > 0 && elements.Count % gap == gap - 1;
                 Add(elements, modules[k], interval ? i : twoWidth ? (run == 1 ? 1 : n) : run);
-                elements[elements.Count - 1].setInterval(interval);
                 k += run;
             }
             return elements;
@@ -640,17 +650,26 @@ namespace Common {
             var elements = Symbol(Tilde(data), out var human, out var supplement);
             float modules = elements.Sum(e => e.getModuleWidth());
             float supplementModules = supplement?.Sum(e => e.getModuleWidth()) ?? 0;
-            float gapAfter = supplement == null ? 0 : Pixels(supSpace);
+            float gapAfter = supplement == null ? 0 : UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, supSpace, resolution, true);
             bool bearers = bearerBar == 1;
-            float left = Pixels(leftMargin), right = Pixels(rightMargin), top = Pixels(topMargin), bottom = Pixels(bottomMargin);
-            float x = Pixels(barWidth), height = Pixels(barHeight);
+            float left = UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, leftMargin, resolution, true);
+            float right = UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, rightMargin, resolution, true);
+            float top = UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, topMargin, resolution, true);
+            float bottom = UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, bottomMargin, resolution, true);
+            float x = UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, barWidth, resolution, false);
+            float height = UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, barHeight, resolution, false);
             // ITF-14's bearer bars: left and right bars of setBearerBarHori, top and bottom bars of
             // setBearerBarVert, with a quiet zone of ten modules inside the frame.
-            float side = bearers ? Pixels(bearerBarHori) : 0, rim = bearers ? Pixels(bearerBarVert) : 0;
+            float side = bearers ? UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, bearerBarHori, resolution, false) : 0;
+            float rim = bearers ? UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, bearerBarVert, resolution, false) : 0;
             float quiet = bearers ? 10 : 0;
-            float textHeight = showText ? textFont.GetHeight(resolution) : 0;
-            int width = barcodeWidth > 0 ? (int)Math.Round(Pixels(barcodeWidth)) : 0;
-            int imageHeight = barcodeHeight > 0 ? (int)Math.Round(Pixels(barcodeHeight)) : 0;
+            // The text takes a pixel for each point of the font UnitConverter sizes for the unit
+            // and resolution, as much room as it is drawn in.
+            var sized = UnitConverter.getFontSize(textFont, resolution, uom);
+            using var font = new Font(sized.FontFamily, sized.SizeInPoints, sized.Style, GraphicsUnit.Pixel);
+            float textHeight = showText ? font.GetHeight() : 0;
+            int width = barcodeWidth > 0 ? (int)Math.Round(UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, barcodeWidth, resolution, true)) : 0;
+            int imageHeight = barcodeHeight > 0 ? (int)Math.Round(UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, barcodeHeight, resolution, true)) : 0;
             if (width > 0 && autoResizing)
                 x = (width - left - right - 2 * side - gapAfter) / (modules + supplementModules + 2 * quiet);
             if (imageHeight > 0 && autoResizing)
@@ -672,12 +691,12 @@ namespace Common {
                     graphics.FillRectangle(Brushes.Black, frame.Right - side, frame.Y, side, frame.Height);
                 }
                 if (showText) {
-                    DrawText(graphics, human, symbolLeft, modules * x, top + 2 * rim + height);
+                    DrawText(graphics, font, human, symbolLeft, modules * x, top + 2 * rim + height);
                 }
                 if (supplement != null) {
                     float supplementLeft = end + gapAfter;
                     Paint(graphics, supplement, supplementLeft, top, x, height);
-                    if (showText) DrawText(graphics, Tilde(sData), supplementLeft, supplementModules * x, top + height);
+                    if (showText) DrawText(graphics, font, Tilde(sData), supplementLeft, supplementModules * x, top + height);
                 }
             }
             return bitmap;
@@ -686,23 +705,25 @@ namespace Common {
         /// <summary>
         /// Paints the elements from left, a module x wide; a bar of a four-state or postal code
         /// takes its share of the height: from the top (ascender), to the bottom (descender) or
-        /// in the middle (tracker). Gives back where the last element ends.
+        /// in the middle (tracker). A bar's top and bottom edges are rounded to rows each on its
+        /// own, so that bars of every height share the same row boundaries. Gives back where the
+        /// last element ends.
         /// </summary>
         private static float Paint(Graphics graphics, List<BarElement> elements, float left, float top, float x, float height) {
             float position = left;
             foreach (var element in elements) {
                 float next = position + element.getModuleWidth() * x;
-                float barHeight = height * element.getHeightRatio();
-                float y = top;
-                if (element.getTypeEx() == BarElement.TYPEEX_DESCENDER) y = top + height - barHeight;
-                else if (element.getTypeEx() == BarElement.TYPEEX_TRACKER) y = top + (height - barHeight) / 2;
+                float ratio = element.getHeightRatio();
+                float from = element.getTypeEx() == BarElement.TYPEEX_DESCENDER ? 1 - ratio
+                    : element.getTypeEx() == BarElement.TYPEEX_TRACKER ? (1 - ratio) / 2 : 0;
+                int y = Row(top + height * from);
                 var shape = new BarShape {
                     abstractBar = element,
                     color = element.getType() == BarElement.TYPE_BAR ? Color.Black : Color.White,
                     x = (int)Math.Round(position),
-                    y = (int)Math.Round(y),
+                    y = y,
                     width = (int)Math.Round(next) - (int)Math.Round(position),
-                    height = (int)Math.Round(barHeight),
+                    height = Row(top + height * (from + ratio)) - y,
                 };
                 shape.paint(graphics, 0, 0);
                 position = next;
@@ -710,9 +731,17 @@ namespace Common {
             return position;
         }
 
-        private void DrawText(Graphics graphics, string text, float left, float width, float y) {
-            var size = graphics.MeasureString(text, textFont);
-            graphics.DrawString(text, textFont, Brushes.Black, left + (width - size.Width) / 2, y);
+        /// <summary>
+        /// The row an edge falls on; first rounded to a thousandth of a pixel, so that a share of
+        /// the height reached two ways (a third from a tracker and from a descender) gives one row.
+        /// </summary>
+        private static int Row(double y) {
+            return (int)Math.Round(Math.Round(y, 3));
+        }
+
+        private static void DrawText(Graphics graphics, Font font, string text, float left, float width, float y) {
+            var size = graphics.MeasureString(text, font);
+            graphics.DrawString(text, font, Brushes.Black, left + (width - size.Width) / 2, y);
         }
 
         #endregion
@@ -724,20 +753,23 @@ namespace Common {
             if (text.Length == 0) throw InvalidData();
             var hints = new Dictionary<EncodeHintType, object> { [EncodeHintType.MARGIN] = 0 };
             try {
-                if (type == 103) return QrCode(text.Replace(FNC1_CHAR, (char)29));
                 if (type == 102) return DataMatrixCode(text);
+                text = text.Replace(FNC1_CHAR, (char)29);
+                if (type == 103) return QrCode(text);
                 hints[EncodeHintType.ERROR_CORRECTION] = (ZXing.PDF417.Internal.PDF417ErrorCorrectionLevel)Math.Max(0, Math.Min(8, ecl));
                 hints[EncodeHintType.PDF417_COMPACT] = truncated;
                 hints[EncodeHintType.PDF417_COMPACTION] = new[] { ZXing.PDF417.Internal.Compaction.AUTO, ZXing.PDF417.Internal.Compaction.TEXT, ZXing.PDF417.Internal.Compaction.BYTE, ZXing.PDF417.Internal.Compaction.NUMERIC, ZXing.PDF417.Internal.Compaction.AUTO }[Math.Max(0, Math.Min(4, dataMode))];
                 hints[EncodeHintType.PDF417_ASPECT_RATIO] = ZXing.PDF417.Internal.PDF417AspectRatio.A1;
-                if (columnCount > 0)
-                    hints[EncodeHintType.PDF417_DIMENSIONS] = new ZXing.PDF417.Internal.Dimensions(columnCount, columnCount, Math.Max(3, rowCount), 90);
+                if (columnCount > 0 || rowCount > 0)
+                    hints[EncodeHintType.PDF417_DIMENSIONS] = new ZXing.PDF417.Internal.Dimensions(columnCount > 0 ? columnCount : 1, columnCount > 0 ? columnCount : 30, Math.Max(3, rowCount), 90);
                 if (macro)
                     hints[EncodeHintType.PDF417_MACRO_META_DATA] = new ZXing.PDF417.PDF417MacroMetadata { SegmentIndex = macroSegmentIndex, SegmentCount = macroSegmentCount, FileId = macroFileIndex.ToString() };
                 return new ZXing.PDF417.PDF417Writer().encode(text, BarcodeFormat.PDF_417, 0, 0, hints);
             } catch (WriterException) {
                 throw InvalidData();
             } catch (ArgumentException) {
+                throw InvalidData();
+            } catch (System.FormatException) {
                 throw InvalidData();
             }
         }
@@ -954,7 +986,7 @@ namespace Common {
         /// </summary>
         private static List<int> DataMatrixEncodation(string text, int encodation, int offset) {
             var result = new List<int>();
-            if (text.Any(c => c > 255)) return null;
+            if (text.Any(c => c > 255 && c != FNC1_CHAR)) return null;
             if (encodation == 0) {
                 for (int k = 0; k < text.Length; k++) {
                     char c = text[k];
@@ -1043,10 +1075,14 @@ namespace Common {
             var rows = new List<int>();
             for (int y = 0; y < matrix.Height; y++)
                 if (type != 101 || y == 0 || !SameRow(matrix, y, y - 1)) rows.Add(y);
-            float left = Pixels(leftMargin), right = Pixels(rightMargin), top = Pixels(topMargin), bottom = Pixels(bottomMargin);
-            float x = Pixels(barWidth), y0 = Pixels(barHeight);
-            int width = barcodeWidth > 0 ? (int)Math.Round(Pixels(barcodeWidth)) : 0;
-            int height = barcodeHeight > 0 ? (int)Math.Round(Pixels(barcodeHeight)) : 0;
+            float left = UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, leftMargin, resolution, true);
+            float right = UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, rightMargin, resolution, true);
+            float top = UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, topMargin, resolution, true);
+            float bottom = UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, bottomMargin, resolution, true);
+            float x = UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, barWidth, resolution, false);
+            float y0 = UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, barHeight, resolution, false);
+            int width = barcodeWidth > 0 ? (int)Math.Round(UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, barcodeWidth, resolution, true)) : 0;
+            int height = barcodeHeight > 0 ? (int)Math.Round(UnitConverter.getSize(uom, UnitConverter.UnitOfMeasure_Pixel, barcodeHeight, resolution, true)) : 0;
             if (width > 0 && autoResizing) x = (width - left - right) / matrix.Width;
             if (height > 0 && autoResizing) y0 = (height - top - bottom) / rows.Count;
             else if (type != 101) y0 = x;

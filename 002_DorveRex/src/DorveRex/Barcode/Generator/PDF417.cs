@@ -285,9 +285,9 @@ namespace DorveRex.Barcode.Generator {
             /// </summary>
             /// <param name="filename"></param>
             public void drawBarcode(String filename) {
-                // Opens the file for read and write, creating it if it does not exist. The handle
-                // is closed only after drawBarcode returns.
-                Stream fileStream = File.Open(filename, FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                // FileMode.Create overwrites an existing file, so no tail of an older, larger one
+                // is left. The handle is closed only after drawBarcode returns.
+                Stream fileStream = File.Open(filename, FileMode.Create, FileAccess.ReadWrite);
 
                 drawBarcode(fileStream);
 
