@@ -294,10 +294,11 @@ namespace GreekEcrs
                     var tovar = new Tovar(true);
                     bill.FillTovarWithRow(ref tovar, row);
                     // A zero or negative price becomes a "dis" line for the whole line amount, not
-                    // a sale.
+                    // a sale. A discounted item goes at its list price, then a "mod" for the
+                    // difference, as in SaleItem.
                     if (tovar.cenapozlava > 0)
                     {
-                        stringBuilder.AppendLine(Plu(tovar, tovar.cenapozlava));
+                        stringBuilder.AppendLine(Plu(tovar, Math.Max(tovar.cena, tovar.cenapozlava)));
                         if (tovar.cenapozlava < tovar.cena)
                         {
                             stringBuilder.AppendLine(Mod((tovar.cena - tovar.cenapozlava) * (decimal)tovar.mnozstvo));
@@ -419,6 +420,7 @@ namespace GreekEcrs
             stringBuilder.AppendLine("\"tag:\" Table#" + TableName);
             stringBuilder.AppendLine("\"tbo\" " + TableName);
             AddPayment(bill, stringBuilder);
+            stringBuilder.AppendLine("\"to\" " + TableName);
             return WriteToFile(stringBuilder);
         }
     }

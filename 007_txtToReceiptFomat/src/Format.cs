@@ -35,6 +35,7 @@ namespace txtToReceiptFomat
         {
             StringBuilder = new StringBuilder();
             Original = ReadTxtFile(FileAddress, FileName);
+            I = 0;
             while (I <= Original.GetUpperBound(0))
             {
                 string taxLine = Escape(ThisBill);
@@ -110,7 +111,7 @@ namespace txtToReceiptFomat
             string para2 = string.Empty;
             if (KeyWords.Contains("="))
             {
-                var bb = KeyWords.Split('=');
+                var bb = KeyWords.Split(new[] { '=' }, 2);
                 KeyWords = bb[0];
                 para2 = bb[1];
             }
