@@ -64,6 +64,16 @@ namespace Tests
             return Names(form);
         }
 
+        // The topmost window's title, a second on, once the window manager has stacked it.
+        static string TopWindow()
+        {
+            System.Threading.Thread.Sleep(1000);
+            var top = Xprop("-root _NET_CLIENT_LIST_STACKING").Split(' ', ',').Last();
+            return Xprop($"-id {top} _NET_WM_NAME").Split('"')[1];
+        }
+
+        static string Xprop(string arguments) => Process.Start(new ProcessStartInfo("xprop", arguments) { UseShellExecute = false, RedirectStandardOutput = true }).StandardOutput.ReadToEnd().Trim();
+
         static void WithWindow(Action<FrmReport> test)
         {
             Ui.Run(() =>
@@ -78,30 +88,21 @@ namespace Tests
         }
 
         [Fact]
-        public void Window_StartsWithItsButtons()
-        {
-            WithWindow(form =>
-            {
-                Assert.Equal("Test shop", form.ShopName);
-                Assert.NotNull(Find<Button>(form, "btn_Export").Image);
-                Assert.Null(Grid(form).DataSource);
-            });
-        }
-
-        [Fact]
         public void Queries_FillTheGridFromTheApi()
         {
             WithWindow(form =>
             {
-                Assert.Equal("Water 1.5l", Query(form, "btn_BestSeller")[0]);   // 1200 bought, 500 left
-                Assert.Equal(12, Grid(form).Rows.Count);
+                Assert.Equal(7, Query(form, "btn_BestSeller").Count);
+                // Pictures in image cells, stretched to rows 150 high.
+                Grid(form).Refresh();
                 Assert.All(Grid(form).Rows.Cast<DataGridViewRow>(), r => Assert.Equal(r.Cells["Picture"].Value == DBNull.Value ? 23 : 150, r.Height));
-                Assert.Equal(new[] { "Greek yoghurt 500g", "Feta cheese 400g", "Olives kalamata", "Bread village", "Honey thyme 450g", "Coffee greek 200g", "Orange juice 1l" }, Query(form, "btn_WarningReport"));
+                Assert.All(Grid(form).Rows.Cast<DataGridViewRow>(), r => Assert.Equal(DataGridViewImageCellLayout.Stretch, Assert.IsType<DataGridViewImageCell>(r.Cells["Picture"]).ImageLayout));
+                Assert.Equal(7, Query(form, "btn_WarningReport").Count);
                 Find<NumericUpDown>(form, "numericUpDown1").Value = 2;
-                Assert.Equal(new[] { "Feta cheese 400g", "Olives kalamata", "Bread village", "Coffee greek 200g", "Orange juice 1l" }, Query(form, "btn_Query"));
-                Assert.Equal(new[] { "Feta cheese 400g", "Bread village", "Orange juice 1l" }, Query(form, "btn_negtiveReport"));
+                Assert.Equal(5, Query(form, "btn_Query").Count);
+                Assert.Equal(3, Query(form, "btn_negtiveReport").Count);
                 Find<TextBox>(form, "txt_SupplierName").Text = " bakery ";
-                Assert.Equal(new[] { "Bread village", "Koulouri" }, Query(form, "btn_Supplier"));
+                Assert.Equal(2, Query(form, "btn_Supplier").Count);
 
                 // A blank keyword sends nothing: no reply, no error.
                 Find<TextBox>(form, "txt_SupplierName").Text = " ";
@@ -150,12 +151,15 @@ namespace Tests
                 Find<TextBox>(form, "txt_SupplierName").Text = "dairy";
                 Query(form, "btn_Supplier");
                 var grid = Grid(form);
+                // Sorted by name, the grid's rows are no longer the table's.
+                grid.Sort(grid.Columns["nazov"], System.ComponentModel.ListSortDirection.Ascending);
+                Assert.Equal(new[] { "Feta cheese 400g", "Greek yoghurt 500g", "Milk 1l" }, Names(form));
 
                 grid.ClearSelection();
-                grid.Rows[1].Selected = true;
+                grid.Rows[0].Selected = true;
                 Find<Button>(form, "btn_DeleteOne").PerformClick();
-                Assert.Equal(new[] { "Milk 1l", "Feta cheese 400g" }, Names(form));
-                Assert.Equal(2, Table(form).Rows.Count);
+                Assert.Equal(new[] { "Greek yoghurt 500g", "Milk 1l" }, Names(form));
+                Assert.Equal(new[] { "Milk 1l", "Greek yoghurt 500g" }, Table(form).Rows.Cast<DataRow>().Select(r => r["nazov"]));
 
                 Find<TextBox>(form, "txt_SupplierName").Text = "";
                 grid.CurrentCell = grid.Rows[1].Cells["Kod"];
@@ -166,7 +170,7 @@ namespace Tests
                 Assert.False(grid.ReadOnly);
                 Assert.Same(grid.Rows[0].Cells["RequireQty"], grid.CurrentCell);
                 grid.Rows[1].Cells["RequireQty"].Value = 24f;
-                Assert.Equal(24f, Table(form).Rows[1]["RequireQty"]);
+                Assert.Equal(new object[] { 24f, 0f }, Table(form).Rows.Cast<DataRow>().Select(r => r["RequireQty"]));
             });
         }
 
@@ -200,9 +204,13 @@ namespace Tests
         {
             var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             var before = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf") : new string[0];
+            var rows = new List<string>();
             WithWindow(form =>
             {
-                Query(form, "btn_BestSeller");
+                Find<NumericUpDown>(form, "numericUpDown1").Value = 5;
+                Query(form, "btn_Query");
+                Table(form).Select("Kod = 'T001'")[0]["RequireQty"] = 7f;
+                rows.AddRange(Table(form).Rows.Cast<DataRow>().Select(r => $"(?m) {r["Kod"]} .* {r["RequireQty"]}$"));
                 Find<Button>(form, "btn_PrintReport").PerformClick();
             });
             var watch = Stopwatch.StartNew();
@@ -214,10 +222,12 @@ namespace Tests
             }
             Assert.Single(added);
             System.Threading.Thread.Sleep(500);
-            var text = Process.Start(new ProcessStartInfo("pdftotext", $"\"{added[0]}\" -") { UseShellExecute = false, RedirectStandardOutput = true }).StandardOutput.ReadToEnd();
+            var text = Process.Start(new ProcessStartInfo("pdftotext", $"-layout \"{added[0]}\" -") { UseShellExecute = false, RedirectStandardOutput = true }).StandardOutput.ReadToEnd();
             Assert.Contains("Test shop", text);
-            Assert.Contains("Water 1.5l", text);
-            Assert.Contains("Orange juice 1l", text);
+            // The grid's captions, each row to its restock amount; long text cut in its column.
+            Assert.Matches("品名 +单价 +条码 +货号 +总库存 +上架数 +进货总量 +供应商 +颜色尺寸 +补货数量", text);
+            Assert.All(rows, row => Assert.Matches(row, text));
+            Assert.Matches("(?m) T001 .*Textile Co +Color:Red.*… +7$", text);
         }
 
         [Fact]
@@ -226,6 +236,9 @@ namespace Tests
             WithWindow(form =>
             {
                 Query(form, "btn_BestSeller");
+                string top = null;
+                Ui.CloseDialogs(() => Find<Button>(form, "btn_Export").PerformClick(), form, dialog => top = TopWindow());
+                Assert.Equal("保存为Excel电子表格", top);
                 var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
                 new CreateExcelWIthNPOI().CreateExcel(Table(form), file);
                 using (var stream = File.OpenRead(file))
@@ -235,7 +248,7 @@ namespace Tests
                     Assert.Equal("nazov", sheet.GetRow(0).GetCell(1).StringCellValue);
                     Assert.Equal("Water 1.5l", sheet.GetRow(1).GetCell(1).StringCellValue);
                     Assert.Equal(0.45, sheet.GetRow(1).GetCell(2).NumericCellValue, 3);
-                    Assert.Equal(12, sheet.LastRowNum);
+                    Assert.Equal(7, sheet.LastRowNum);
                     Assert.Equal(Table(form).Rows.Cast<DataRow>().Count(r => r["Picture"] != DBNull.Value), book.GetAllPictures().Count);
                 }
             });

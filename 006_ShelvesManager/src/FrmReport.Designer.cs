@@ -66,6 +66,7 @@ namespace ShelvesManager
             this.dgv_Result.Size = new System.Drawing.Size(1110, 730);
             this.dgv_Result.TabIndex = 0;
             this.dgv_Result.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv_Result_CellClick);
+            this.dgv_Result.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.dgv_Result_CellFormatting);
             this.dgv_Result.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.dgv_Result_CellPainting);
             this.dgv_Result.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv_Result_CellValueChanged);
             // 

@@ -128,7 +128,7 @@ namespace ShelvesManager
         private DataTable ListToDatatable(List<WarningReport> list)
         {
             DataTable dt = new DataTable();
-            dt.Columns.Add("Picture", typeof(Image));
+            dt.Columns.Add("Picture", typeof(Bitmap));
             dt.Columns.Add("nazov", typeof(string));
             dt.Columns.Add("Cena", typeof(decimal));
             dt.Columns.Add("Barcode", typeof(string));
@@ -178,8 +178,23 @@ namespace ShelvesManager
             DataGridView dgv = sender as DataGridView;
             // Stretch makes the image fill the cell instead of being drawn at its own size or
             // clipped.
-            if (dgv.Rows[e.RowIndex].Cells[e.ColumnIndex].ValueType == typeof(Image))
+            if (dgv.Rows[e.RowIndex].Cells[e.ColumnIndex].ValueType == typeof(Bitmap))
                 (dgv.Rows[e.RowIndex].Cells[e.ColumnIndex] as DataGridViewImageCell).ImageLayout = DataGridViewImageCellLayout.Stretch;
+        }
+
+        private static readonly Bitmap NoPicture = new Bitmap(1, 1);
+
+        /// <summary>
+        /// A row without a picture shows an empty cell, as the column's NullValue says; Mono's
+        /// image cell cannot format DBNull itself and draws a broken-image sign for null.
+        /// </summary>
+        private void dgv_Result_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            if (e.Value == DBNull.Value && e.DesiredType == typeof(Image))
+            {
+                e.Value = NoPicture;
+                e.FormattingApplied = true;
+            }
         }
 
         /// <summary>
@@ -273,7 +288,7 @@ namespace ShelvesManager
             // This acts only on whole-row selection. After edit mode switches to cell selection,
             // SelectedRows is empty and the click does nothing.
             if (dgv_Result.SelectedRows.Count == 0) return;
-            Datasource.Rows.RemoveAt(dgv_Result.SelectedRows[0].Index);
+            Datasource.Rows.Remove(((DataRowView)dgv_Result.SelectedRows[0].DataBoundItem).Row);
         }
 
         private async void btn_PostToProofReading_Click(object sender, EventArgs e)
@@ -320,16 +335,17 @@ namespace ShelvesManager
         private void btn_PrintReport_Click(object sender, EventArgs e)
         {
             if ((Datasource?.Rows.Count ?? 0) == 0) return;
+            // The printout's header shows the grid's column captions.
+            foreach (DataGridViewColumn column in dgv_Result.Columns) Datasource.Columns[column.DataPropertyName].Caption = column.HeaderText;
             new DataReport.RdlcWarningReportPrintWork(Datasource, ShopName).Dispose();
         }
 
         private void dgv_Result_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
-            // Copies the edited grid value back into the DataTable by position. This relies on
-            // grid row N and table row N being the same record. Sorting or removing grid rows must
-            // keep that mapping, or edits will land on the wrong item.
-            Datasource.Rows[e.RowIndex][e.ColumnIndex] = dgv_Result.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
+            // Copies the edited grid value back into the DataTable row that the grid row is bound
+            // to, so an edit lands on its item however the grid is sorted.
+            ((DataRowView)dgv_Result.Rows[e.RowIndex].DataBoundItem).Row[e.ColumnIndex] = dgv_Result.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
         }
 
         private void dgv_Result_CellClick(object sender, DataGridViewCellEventArgs e)
@@ -352,7 +368,12 @@ namespace ShelvesManager
                 InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop),
                 DefaultExt = "xlsx"
             };
-            if (saveFileDialog.ShowDialog() == DialogResult.OK)
+            // This tool window stays above every other window of the program under openbox, an
+            // owned dialog too: it steps aside while the dialog is open.
+            Hide();
+            var answer = saveFileDialog.ShowDialog(this);
+            Show();
+            if (answer == DialogResult.OK)
             {
                 // The same DataTable the grid is bound to is read on this worker thread while the
                 // loop below keeps the UI responsive.

@@ -61,7 +61,8 @@ namespace ShopApi
                 switch (route[1])
                 {
                     case "BestSeller":
-                        return stock.OrderByDescending(s => s.Mnozstvo - s.Surplus).ToList();
+                        // The button's tooltip: stock 50 or more below the amount bought.
+                        return stock.Where(s => s.Mnozstvo - s.Surplus >= 50).OrderByDescending(s => s.Mnozstvo - s.Surplus).ToList();
                     case "Warning":
                         return stock.Where(s => s.Surplus <= s.WarningAt).ToList();
                     case "Shelves" when route.Length == 3:
