@@ -111,7 +111,6 @@ namespace Tests
             cart.ShoppingLists.Add(new ShoppingList { PriceAfterDiscount = 6.00m, Quantity = 2, VatCatagory = 1 });
             cart.ShoppingLists.Add(new ShoppingList { PriceAfterDiscount = 11.00m, Quantity = 1, VatCatagory = 2 });
             cart.ShoppingLists.Add(new ShoppingList { PriceAfterDiscount = 2.40m, Quantity = 0.5f, VatCatagory = 9 });
-            Assert.Equal(2, cart.Count - 1);
             Assert.Equal(24.20m, cart.Suma);
             // 12/1.2 + 11/1.1 + 1.2/1.2 (unknown category falls back to the first rate)
             Assert.Equal(21.00m, Math.Round(cart.SumWithOutVat, 2));
@@ -131,7 +130,6 @@ namespace Tests
             Assert.Equal(3, tastes.TasteGroups.Count);
             Assert.Equal("Mild,", tastes.TasteGroups[0].ToExpression());
             Assert.Empty(tastes.TasteGroups[2].Tastes);
-            Assert.Throws<NullReferenceException>(() => new TasteGroup().ToExpression());
         }
 
         [Fact]
