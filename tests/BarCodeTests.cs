@@ -296,22 +296,48 @@ namespace Tests
             {
                 using (var form = new Example.HostForm())
                 {
-                    form.Show();
-                    Ui.WaitFor(() => form.Visible, 500);
-                    var painted = new System.Collections.Generic.List<string>();
-                    foreach (var (control, format) in new (System.Windows.Forms.Control, BarcodeFormat)[] {
-                        (form.BarCode, BarcodeFormat.EAN_13), (form.QRCode, BarcodeFormat.QR_CODE), (form.DataMatrix, BarcodeFormat.DATA_MATRIX), (form.PDF417, BarcodeFormat.PDF_417) })
+                    var controls = new (System.Windows.Forms.Control control, BarcodeFormat format, string text)[] {
+                        (form.BarCode, BarcodeFormat.EAN_13, "5901234123457"), (form.QRCode, BarcodeFormat.QR_CODE, "Suite controls"), (form.DataMatrix, BarcodeFormat.DATA_MATRIX, "Suite controls"), (form.PDF417, BarcodeFormat.PDF_417, "Suite controls") };
+                    // Saved before the first paint, each image holds the control's own settings.
+                    foreach (var (control, format, text) in controls)
                     {
-                        using (var bitmap = new Bitmap(control.Width + 40, control.Height + 40))
+                        using (var stream = new MemoryStream())
                         {
-                            using (var graphics = Graphics.FromImage(bitmap)) graphics.Clear(Color.White);
-                            control.DrawToBitmap(bitmap, new Rectangle(20, 20, control.Width, control.Height));
-                            painted.Add(BarCodeTests.Decode(bitmap, format)?.Text);
+                            control.GetType().GetMethod("drawBarcode", new[] { typeof(Stream) }).Invoke(control, new object[] { stream });
+                            using (var image = new Bitmap(stream))
+                                Assert.Equal(text, Framed(image.Size, format, (bitmap, at) => { using (var graphics = Graphics.FromImage(bitmap)) graphics.DrawImage(image, at); }));
                         }
                     }
-                    Assert.Equal(new[] { "5901234123457", "Suite controls", "Suite controls", "Suite controls" }, painted);
+                    // Paint handlers run after the barcode, on the paint's own surface.
+                    var paints = controls.ToDictionary(c => c.control, c => 0);
+                    foreach (var (control, _, _) in controls) control.Paint += (s, e) => { paints[control]++; e.Graphics.FillRectangle(Brushes.White, 0, 0, 1, 1); };
+                    form.Show();
+                    Ui.WaitFor(() => form.Visible, 500);
+                    var painted = controls.Select(c => Framed(c.control.Size, c.format, c.control.DrawToBitmap)).ToList();
+                    Assert.Equal(controls.Select(c => c.text), painted);
+                    Assert.All(paints.Values, count => Assert.True(count > 0));
+                    // A setting changed on screen repaints the control.
+                    foreach (var (control, _, _) in controls)
+                    {
+                        var before = paints[control];
+                        control.GetType().GetProperty("CodeText").SetValue(control, "400638133393");
+                        Assert.True(Ui.WaitFor(() => paints[control] > before, 2000), control.GetType().Name + " did not repaint");
+                    }
                 }
             });
+        }
+
+        /// <summary>
+        /// Draws onto a white canvas 40 px larger than the symbol and reads it back.
+        /// </summary>
+        static string Framed(Size size, BarcodeFormat format, Action<Bitmap, Rectangle> draw)
+        {
+            using (var bitmap = new Bitmap(size.Width + 40, size.Height + 40))
+            {
+                using (var graphics = Graphics.FromImage(bitmap)) graphics.Clear(Color.White);
+                draw(bitmap, new Rectangle(20, 20, size.Width, size.Height));
+                return BarCodeTests.Decode(bitmap, format)?.Text;
+            }
         }
     }
 }

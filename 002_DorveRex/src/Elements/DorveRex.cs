@@ -194,7 +194,8 @@ namespace Elements {
 
                 // The box position is added to the given origin, so the same shape can be drawn at
                 // different offsets.
-                graphics.FillRectangle(new SolidBrush(color), x + this.x, y + this.y, width, height);
+                using (SolidBrush brush = new SolidBrush(color))
+                    graphics.FillRectangle(brush, x + this.x, y + this.y, width, height);
             }
         }
 }

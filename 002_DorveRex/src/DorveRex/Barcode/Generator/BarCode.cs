@@ -177,11 +177,16 @@ namespace DorveRex.Barcode.Generator
         public void drawBarcode(string filename)
         {
             // FileMode.Create truncates an existing file of the same name before the image is
-            // written.
+            // written. The file is closed even when drawing fails.
             FileStream fileStream = new FileStream(filename, FileMode.Create, FileAccess.ReadWrite);
-            drawBarcode(fileStream);
-
-            if (fileStream != null) fileStream.Close();
+            try
+            {
+                drawBarcode(fileStream);
+            }
+            finally
+            {
+                if (fileStream != null) fileStream.Close();
+            }
         }
 
         /// <summary>

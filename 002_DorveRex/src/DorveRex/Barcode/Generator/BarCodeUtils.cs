@@ -221,7 +221,6 @@ namespace DorveRex.Barcode.Generator
                 String fontName = s[0];
                 float fontSize = defaultFont.Size;
                 FontStyle fontStyle = defaultFont.Style;
-                Font font = new Font(defaultFont, defaultFont.Style);
 
                 // Each blank field keeps defaultFont's value for that field, so "|14|" changes
                 // only the size.
@@ -511,9 +510,9 @@ namespace DorveRex.Barcode.Generator
         /// <returns></returns>
         public static float getSystemResolution()
         {
-            // Allocates a new 1000x1000 bitmap on every call to read its horizontal DPI.
-            Bitmap bitmap = new Bitmap(1000, 1000);
-            return bitmap.HorizontalResolution;
+            // Allocates a 1000x1000 bitmap to read its horizontal DPI, and releases it at once.
+            using (Bitmap bitmap = new Bitmap(1000, 1000))
+                return bitmap.HorizontalResolution;
         }
 
         #endregion

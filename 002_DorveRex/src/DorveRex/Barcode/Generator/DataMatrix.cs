@@ -195,14 +195,19 @@ namespace DorveRex.Barcode.Generator
         public void drawBarcode(String filename)
         {
             // FileMode.Create overwrites an existing file. The image format comes from Format, not
-            // from the file name's extension.
+            // from the file name's extension. The file is closed even when drawing fails.
             FileStream fileStream = File.Open(filename, FileMode.Create, FileAccess.ReadWrite);
-            drawBarcode(fileStream);
-
-            if (fileStream != null)
+            try
             {
-                fileStream.Close();
-                fileStream = null;
+                drawBarcode(fileStream);
+            }
+            finally
+            {
+                if (fileStream != null)
+                {
+                    fileStream.Close();
+                    fileStream = null;
+                }
             }
         }
 

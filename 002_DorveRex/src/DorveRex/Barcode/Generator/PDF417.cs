@@ -286,13 +286,15 @@ namespace DorveRex.Barcode.Generator {
             /// <param name="filename"></param>
             public void drawBarcode(String filename) {
                 // FileMode.Create overwrites an existing file, so no tail of an older, larger one
-                // is left. The handle is closed only after drawBarcode returns.
+                // is left. The handle is closed whether or not drawBarcode succeeds.
                 Stream fileStream = File.Open(filename, FileMode.Create, FileAccess.ReadWrite);
 
-                drawBarcode(fileStream);
-
-                if (fileStream != null) {
-                    fileStream.Close();
+                try {
+                    drawBarcode(fileStream);
+                } finally {
+                    if (fileStream != null) {
+                        fileStream.Close();
+                    }
                 }
             }
 

@@ -96,9 +96,10 @@ namespace DorveRex.Barcode.Generator.Windows
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            // Setters do not invalidate the control, so a property change shows only at the next
-            // repaint.
+            // Every setter invalidates the control, so a property change shows at once. Paint
+            // handlers run after the barcode is drawn.
             drawBarcode(e.Graphics);
+            base.OnPaint(e);
         }
 
         /// <summary>
@@ -141,12 +142,6 @@ namespace DorveRex.Barcode.Generator.Windows
             graphics.PageUnit = System.Drawing.GraphicsUnit.Pixel;
             graphics.PageScale = 1f;
             barcode.drawBarcode(graphics);
-
-            if (graphics != null)
-            {
-                graphics.Dispose();
-                graphics = null;
-            }
         }
 
         /// <summary>
@@ -155,8 +150,8 @@ namespace DorveRex.Barcode.Generator.Windows
         /// <param name="fileStream"></param>
         public void drawBarcode(Stream fileStream)
         {
-            // Uses whatever settings the last drawBarcode(Graphics) copied into barcode; before
-            // the first paint those are BarCode's own defaults, not this control's properties.
+            // Drawing on the control first copies its current settings into barcode.
+            using (Graphics graphics = CreateGraphics()) drawBarcode(graphics);
             barcode.drawBarcode(fileStream);
         }
 
@@ -166,8 +161,8 @@ namespace DorveRex.Barcode.Generator.Windows
         /// <param name="filename"></param>
         public void drawBarcode(String filename)
         {
-            // Same as the Stream overload: settings come from the last paint, not from this
-            // control's current properties.
+            // Same as the Stream overload: the control draws first, with its current properties.
+            using (Graphics graphics = CreateGraphics()) drawBarcode(graphics);
             barcode.drawBarcode(filename);
         }
 
@@ -176,19 +171,19 @@ namespace DorveRex.Barcode.Generator.Windows
         public SymbologyType SymbologyType
         {
             get { return _symbologyType; }
-            set { _symbologyType = value; }
+            set { _symbologyType = value; Invalidate(); }
         }
 
         public String CodeText
         {
             get { return _codeText; }
-            set { _codeText = value; }
+            set { _codeText = value; Invalidate(); }
         }
 
         public Boolean EnableChecksum
         {
             get { return _enableChecksum; }
-            set { _enableChecksum = value; }
+            set { _enableChecksum = value; Invalidate(); }
         }
 
         public GraphicsUnit GraphicsUnit
@@ -204,43 +199,44 @@ namespace DorveRex.Barcode.Generator.Windows
                 }
 
                 _graphicsUnit = value;
+                Invalidate();
             }
         }
 
         public float X
         {
             get { return _X; }
-            set { _X = value; }
+            set { _X = value; Invalidate(); }
         }
 
         public float Y
         {
             get { return _Y; }
-            set { _Y = value; }
+            set { _Y = value; Invalidate(); }
         }
 
         public float LeftMargin
         {
             get { return _leftMargin; }
-            set { _leftMargin = value; }
+            set { _leftMargin = value; Invalidate(); }
         }
 
         public float RightMargin
         {
             get { return _rightMargin; }
-            set { _rightMargin = value; }
+            set { _rightMargin = value; Invalidate(); }
         }
 
         public float TopMargin
         {
             get { return _topMargin; }
-            set { _topMargin = value; }
+            set { _topMargin = value; Invalidate(); }
         }
 
         public float BottomMargin
         {
             get { return _bottomMargin; }
-            set { _bottomMargin = value; }
+            set { _bottomMargin = value; Invalidate(); }
         }
 
         public int Resolution
@@ -248,37 +244,37 @@ namespace DorveRex.Barcode.Generator.Windows
             get { return _resolution; }
             // Changing Resolution does not reconvert stored sizes; only a later GraphicsUnit
             // change uses the new value.
-            set { _resolution = value; }
+            set { _resolution = value; Invalidate(); }
         }
 
         public Rotate Rotate
         {
             get { return _rotate; }
-            set { _rotate = value; }
+            set { _rotate = value; Invalidate(); }
         }
 
         public float BarCodeWidth
         {
             get { return _barCodeWidth; }
-            set { _barCodeWidth = value; }
+            set { _barCodeWidth = value; Invalidate(); }
         }
 
         public float BarCodeHeight
         {
             get { return _barCodeHeight; }
-            set { _barCodeHeight = value; }
+            set { _barCodeHeight = value; Invalidate(); }
         }
 
         public Boolean DisplayCodeText
         {
             get { return _displayCodeText; }
-            set { _displayCodeText = value; }
+            set { _displayCodeText = value; Invalidate(); }
         }
 
         public Font CodeTextFont
         {
             get { return _codeTextFont; }
-            set { _codeTextFont = value; }
+            set { _codeTextFont = value; Invalidate(); }
         }
 
         public System.Drawing.Imaging.ImageFormat Format
@@ -290,67 +286,67 @@ namespace DorveRex.Barcode.Generator.Windows
         public String SupplementData
         {
             get { return _supplementData; }
-            set { _supplementData = value; }
+            set { _supplementData = value; Invalidate(); }
         }
 
         public float SupplementSpace
         {
             get { return _supplementSpace; }
-            set { _supplementSpace = value; }
+            set { _supplementSpace = value; Invalidate(); }
         }
 
         public float InterCharSpace
         {
             get { return _interCharSpace; }
-            set { _interCharSpace = value; }
+            set { _interCharSpace = value; Invalidate(); }
         }
 
         public float WideNarrowRatio
         {
             get { return _wideNarrowRatio; }
-            set { _wideNarrowRatio = value; }
+            set { _wideNarrowRatio = value; Invalidate(); }
         }
 
         public Boolean DisplayStartStopChar
         {
             get { return _displayStartStopChar; }
-            set { _displayStartStopChar = value; }
+            set { _displayStartStopChar = value; Invalidate(); }
         }
 
         public float ITF14BarHori
         {
             get { return _itf14BarHori; }
-            set { _itf14BarHori = value; }
+            set { _itf14BarHori = value; Invalidate(); }
         }
 
         public float ITF14BarVert
         {
             get { return _itf14BarVert; }
-            set { _itf14BarVert = value; }
+            set { _itf14BarVert = value; Invalidate(); }
         }
 
         public Boolean ProcessTilde
         {
             get { return _processTilde; }
-            set { _processTilde = value; }
+            set { _processTilde = value; Invalidate(); }
         }
 
         public FNC1 FNC1
         {
             get { return _fnc1; }
-            set { _fnc1 = value; }
+            set { _fnc1 = value; Invalidate(); }
         }
 
         public int ApplicationIndicator
         {
             get { return _applicationIndicator; }
-            set { _applicationIndicator = value; }
+            set { _applicationIndicator = value; Invalidate(); }
         }
 
         public Boolean AutoResize
         {
             get { return _autoResize; }
-            set { _autoResize = value; }
+            set { _autoResize = value; Invalidate(); }
         }
 
         #endregion

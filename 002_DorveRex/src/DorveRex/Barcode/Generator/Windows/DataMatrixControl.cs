@@ -91,8 +91,8 @@ namespace DorveRex.Barcode.Generator.Windows {
             }
 
             /// <summary>
-            /// Copies every field to the barcode before drawing, so property changes take effect at
-            /// the next paint. Setting a property does not invalidate the control by itself.
+            /// Copies every field to the barcode before drawing. Setting a property invalidates the
+            /// control, so the change shows at the next paint. Paint handlers run afterwards.
             /// </summary>
             protected override void OnPaint(PaintEventArgs e) {
                 myBarCode.CodeText = myCodeText;
@@ -133,25 +133,22 @@ namespace DorveRex.Barcode.Generator.Windows {
                 gr.PageScale = 1.0f;
 
                 myBarCode.drawBarcode(gr);
-
-                if (gr != null) {
-                    gr.Dispose();
-                    gr = null;
-                }
+                base.OnPaint(e);
             }
 
             /// <summary>
-            /// Uses whatever settings were last copied during OnPaint. Before the first paint, the
-            /// barcode still has its own defaults, not this control's fields.
+            /// Paints the control first, so the image takes this control's current fields.
             /// </summary>
             public void drawBarcode(System.IO.Stream fileStream) {
+                using (Graphics gr = CreateGraphics()) OnPaint(new PaintEventArgs(gr, ClientRectangle));
                 myBarCode.drawBarcode(fileStream);
             }
 
             /// <summary>
-            /// Like the stream overload, this reflects the settings from the most recent paint.
+            /// Like the stream overload, this paints the control first.
             /// </summary>
             public void drawBarcode(String filename) {
+                using (Graphics gr = CreateGraphics()) OnPaint(new PaintEventArgs(gr, ClientRectangle));
                 myBarCode.drawBarcode(filename);
             }
 
@@ -161,7 +158,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("Barcode data value to encode")]
             public String CodeText {
-                set { myCodeText = value; }
+                set { myCodeText = value; Invalidate(); }
                 get { return myCodeText; }
             }
 
@@ -171,7 +168,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("Process tilde")]
             public bool ProcessTilde {
-                set { myProcessTilde = value; }
+                set { myProcessTilde = value; Invalidate(); }
                 get { return myProcessTilde; }
             }
 
@@ -181,7 +178,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("Datamatrix data encoding mode")]
             public DataMatrixDataMode DataMode {
-                set { myDataMode = value; }
+                set { myDataMode = value; Invalidate(); }
                 get { return myDataMode; }
             }
 
@@ -191,7 +188,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("Datamatrix format mode")]
             public DataMatrixFormatMode FormatMode {
-                set { myFormatMode = value; }
+                set { myFormatMode = value; Invalidate(); }
                 get { return myFormatMode; }
             }
 
@@ -201,7 +198,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("Datamatrix FNC1 mode")]
             public FNC1 FNC1 {
-                set { myFNC1 = value; }
+                set { myFNC1 = value; Invalidate(); }
                 get { return myFNC1; }
             }
 
@@ -211,7 +208,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("Datamatrix application indicator")]
             public int ApplicationIndicator {
-                set { myApplicationIndicator = value; }
+                set { myApplicationIndicator = value; Invalidate(); }
                 get { return myApplicationIndicator; }
             }
 
@@ -221,7 +218,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("Whether to append multi datamatrix into one")]
             public bool StructuredAppend {
-                set { myStructuredAppend = value; }
+                set { myStructuredAppend = value; Invalidate(); }
                 get { return myStructuredAppend; }
             }
 
@@ -231,7 +228,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("Symbol count")]
             public int SymbolCount {
-                set { mySymbolCount = value; }
+                set { mySymbolCount = value; Invalidate(); }
                 get { return mySymbolCount; }
             }
 
@@ -241,7 +238,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("Symbol index")]
             public int SymbolIndex {
-                set { mySymbolIndex = value; }
+                set { mySymbolIndex = value; Invalidate(); }
                 get { return mySymbolIndex; }
             }
 
@@ -251,7 +248,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("File id")]
             public int FileID {
-                set { myFileID = value; }
+                set { myFileID = value; Invalidate(); }
                 get { return myFileID; }
             }
 
@@ -262,7 +259,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [Description("Unit of measure for all size related settings")]
             public GraphicsUnit GraphicsUnit {
                 // Stores the unit only, without converting X, margins or sizes.
-                set { myGraphicsUnit = value; }
+                set { myGraphicsUnit = value; Invalidate(); }
                 get { return myGraphicsUnit; }
             }
 
@@ -272,7 +269,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Size")]
             [Description("Barcode module width")]
             public float X {
-                set { myX = value; }
+                set { myX = value; Invalidate(); }
                 get { return myX; }
             }
 
@@ -282,7 +279,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Size")]
             [Description("Barcode image left margin")]
             public float LeftMargin {
-                set { myLeftMargin = value; }
+                set { myLeftMargin = value; Invalidate(); }
                 get { return myLeftMargin; }
             }
 
@@ -292,7 +289,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Size")]
             [Description("Barcode image right margin")]
             public float RightMargin {
-                set { myRightMargin = value; }
+                set { myRightMargin = value; Invalidate(); }
                 get { return myRightMargin; }
             }
 
@@ -302,7 +299,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Size")]
             [Description("Barcode image top margin")]
             public float TopMargin {
-                set { myTopMargin = value; }
+                set { myTopMargin = value; Invalidate(); }
                 get { return myTopMargin; }
             }
 
@@ -312,7 +309,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Size")]
             [Description("Barcode image bottom margin")]
             public float BottomMargin {
-                set { myBottomMargin = value; }
+                set { myBottomMargin = value; Invalidate(); }
                 get { return myBottomMargin; }
             }
 
@@ -322,7 +319,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Size")]
             [Description("Barcode image resolution in dpi")]
             public int Resolution {
-                set { myResolution = value; }
+                set { myResolution = value; Invalidate(); }
                 get { return myResolution; }
             }
 
@@ -332,7 +329,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Size")]
             [Description("Barcode image orientation")]
             public Rotate Rotate {
-                set { myRotate = value; }
+                set { myRotate = value; Invalidate(); }
                 get { return myRotate; }
             }
 
@@ -344,7 +341,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             public float Width {
                 // This float property hides the control's own Width. It sets the barcode image
                 // width and does not resize the control.
-                set { myBarCodeWidth = value; }
+                set { myBarCodeWidth = value; Invalidate(); }
                 get { return myBarCodeWidth; }
             }
 
@@ -356,7 +353,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             public float Height {
                 // This float property hides the control's own Height. It sets the barcode image
                 // height and does not resize the control.
-                set { myBarCodeHeight = value; }
+                set { myBarCodeHeight = value; Invalidate(); }
                 get { return myBarCodeHeight; }
             }
 
@@ -374,7 +371,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             /// Copied to the barcode at paint time like the other settings.
             /// </summary>
             public bool AutoResize {
-                set { myAutoResize = value; }
+                set { myAutoResize = value; Invalidate(); }
                 get { return myAutoResize; }
             }
         }

@@ -95,8 +95,9 @@ namespace DorveRex.Barcode.Generator.Windows {
             }
 
             /// <summary>
-            /// Copies every field to the barcode before drawing, so edits show at the next paint. A
-            /// property added to this control must also be copied here.
+            /// Copies every field to the barcode before drawing; setters invalidate the control, so
+            /// edits show at the next paint. A property added to this control must also be copied
+            /// here. Paint handlers run afterwards.
             /// </summary>
             protected override void OnPaint(PaintEventArgs e) {
                 myBarCode.CodeText = myCodeText;
@@ -141,25 +142,22 @@ namespace DorveRex.Barcode.Generator.Windows {
                 gr.PageScale = 1.0f;
 
                 myBarCode.drawBarcode(gr);
-
-                if (gr != null) {
-                    gr.Dispose();
-                    gr = null;
-                }
+                base.OnPaint(e);
             }
 
             /// <summary>
-            /// Uses the settings from the most recent OnPaint. Before any paint, the barcode holds
-            /// the PDF417 defaults.
+            /// Paints the control first, so the image takes this control's current fields.
             /// </summary>
             public void drawBarcode(System.IO.Stream fileStream) {
+                using (Graphics gr = CreateGraphics()) OnPaint(new PaintEventArgs(gr, ClientRectangle));
                 myBarCode.drawBarcode(fileStream);
             }
 
             /// <summary>
-            /// Like the stream overload, this reflects the settings from the last paint.
+            /// Like the stream overload, this paints the control first.
             /// </summary>
             public void drawBarcode(String filename) {
+                using (Graphics gr = CreateGraphics()) OnPaint(new PaintEventArgs(gr, ClientRectangle));
                 myBarCode.drawBarcode(filename);
             }
 
@@ -169,7 +167,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("Barcode data value to encode")]
             public String CodeText {
-                set { myCodeText = value; }
+                set { myCodeText = value; Invalidate(); }
                 get { return myCodeText; }
             }
 
@@ -179,7 +177,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("Process tilde")]
             public bool ProcessTilde {
-                set { myProcessTilde = value; }
+                set { myProcessTilde = value; Invalidate(); }
                 get { return myProcessTilde; }
             }
 
@@ -189,7 +187,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("PDF417 data encoding mode")]
             public PDF417DataMode DataMode {
-                set { myDataMode = value; }
+                set { myDataMode = value; Invalidate(); }
                 get { return myDataMode; }
             }
 
@@ -199,7 +197,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("PDF417 error correction level")]
             public PDF417ECL ECL {
-                set { myECL = value; }
+                set { myECL = value; Invalidate(); }
                 get { return myECL; }
             }
 
@@ -209,7 +207,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("PDF417 number of rows")]
             public int RowCount {
-                set { myRowCount = value; }
+                set { myRowCount = value; Invalidate(); }
                 get { return myRowCount; }
             }
 
@@ -219,7 +217,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("PDF417 number of columns")]
             public int ColumnCount {
-                set { myColumnCount = value; }
+                set { myColumnCount = value; Invalidate(); }
                 get { return myColumnCount; }
             }
 
@@ -229,7 +227,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("Whether to truncate PDF417")]
             public bool Truncated {
-                set { myTruncated = value; }
+                set { myTruncated = value; Invalidate(); }
                 get { return myTruncated; }
             }
 
@@ -239,7 +237,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("Whether to enable macro PDF417")]
             public bool Macro {
-                set { myMacro = value; }
+                set { myMacro = value; Invalidate(); }
                 get { return myMacro; }
             }
 
@@ -249,7 +247,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("Macro PDF417 segment index")]
             public int MacroSegmentIndex {
-                set { myMacroSegmentIndex = value; }
+                set { myMacroSegmentIndex = value; Invalidate(); }
                 get { return myMacroSegmentIndex; }
             }
 
@@ -259,7 +257,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("Macro PDF417 segment count")]
             public int MacroSegmentCount {
-                set { myMacroSegmentCount = value; }
+                set { myMacroSegmentCount = value; Invalidate(); }
                 get { return myMacroSegmentCount; }
             }
 
@@ -269,7 +267,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Basic")]
             [Description("Macro PDF417 file index")]
             public int MacroFileIndex {
-                set { myMacroFileIndex = value; }
+                set { myMacroFileIndex = value; Invalidate(); }
                 get { return myMacroFileIndex; }
             }
 
@@ -291,7 +289,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             public GraphicsUnit GraphicsUnit {
                 // Stores the unit only. Existing X, margin and size values keep their numbers and
                 // are read in the new unit.
-                set { myGraphicsUnit = value; }
+                set { myGraphicsUnit = value; Invalidate(); }
                 get { return myGraphicsUnit; }
             }
 
@@ -301,7 +299,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Size")]
             [Description("Barcode module width")]
             public float X {
-                set { myX = value; }
+                set { myX = value; Invalidate(); }
                 get { return myX; }
             }
 
@@ -312,7 +310,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [Description("Barcode module width vs module height")]
             public float XtoYRatio {
                 // Used as the divisor of X to get the row height, so 0 is not a meaningful value.
-                set { myXtoYRatio = value; }
+                set { myXtoYRatio = value; Invalidate(); }
                 get { return myXtoYRatio; }
             }
 
@@ -322,7 +320,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Size")]
             [Description("Barcode image left margin")]
             public float LeftMargin {
-                set { myLeftMargin = value; }
+                set { myLeftMargin = value; Invalidate(); }
                 get { return myLeftMargin; }
             }
 
@@ -332,7 +330,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Size")]
             [Description("Barcode image right margin")]
             public float RightMargin {
-                set { myRightMargin = value; }
+                set { myRightMargin = value; Invalidate(); }
                 get { return myRightMargin; }
             }
 
@@ -342,7 +340,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Size")]
             [Description("Barcode image top margin")]
             public float TopMargin {
-                set { myTopMargin = value; }
+                set { myTopMargin = value; Invalidate(); }
                 get { return myTopMargin; }
             }
 
@@ -352,7 +350,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Size")]
             [Description("Barcode image bottom margin")]
             public float BottomMargin {
-                set { myBottomMargin = value; }
+                set { myBottomMargin = value; Invalidate(); }
                 get { return myBottomMargin; }
             }
 
@@ -362,7 +360,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Size")]
             [Description("Barcode image resolution in dpi")]
             public int Resolution {
-                set { myResolution = value; }
+                set { myResolution = value; Invalidate(); }
                 get { return myResolution; }
             }
 
@@ -372,7 +370,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             [CategoryAttribute("Barcode Size")]
             [Description("Barcode image orientation")]
             public Rotate Rotate {
-                set { myRotate = value; }
+                set { myRotate = value; Invalidate(); }
                 get { return myRotate; }
             }
 
@@ -384,7 +382,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             public float Width {
                 // This float property hides the control's own Width. It sets the barcode image
                 // width and does not resize the control.
-                set { myBarCodeWidth = value; }
+                set { myBarCodeWidth = value; Invalidate(); }
                 get { return myBarCodeWidth; }
             }
 
@@ -396,7 +394,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             public float Height {
                 // This float property hides the control's own Height. It sets the barcode image
                 // height and does not resize the control.
-                set { myBarCodeHeight = value; }
+                set { myBarCodeHeight = value; Invalidate(); }
                 get { return myBarCodeHeight; }
             }
 
@@ -404,7 +402,7 @@ namespace DorveRex.Barcode.Generator.Windows {
             /// AutoResize - PDF417 Auto Resize
             /// </summary>
             public bool AutoResize {
-                set { myAutoResize = value; }
+                set { myAutoResize = value; Invalidate(); }
                 get { return myAutoResize; }
             }
         }

@@ -76,8 +76,8 @@ namespace DorveRex.Barcode.Generator.Windows
         #region Drawing
 
         /// <summary>
-        /// Copies every setting to the inner QRCode on each paint, so property changes show up
-        /// after the next repaint.
+        /// Copies every setting to the inner QRCode on each paint; setters invalidate the control,
+        /// so property changes show up at once. Paint handlers run afterwards.
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
@@ -115,23 +115,25 @@ namespace DorveRex.Barcode.Generator.Windows
             graphics.PageUnit = System.Drawing.GraphicsUnit.Pixel;
             graphics.PageScale = 1f;
             mBarCode.drawBarcode(graphics);
+            base.OnPaint(e);
         }
 
         /// <summary>
-        /// Uses the settings last pushed during OnPaint. Changes made since the last paint, or
-        /// before the first one, are not included.
+        /// Paints the control first, so the image takes its current settings.
         /// </summary>
         public void drawBarcode(Stream fileStream)
         {
+            using (Graphics graphics = CreateGraphics()) OnPaint(new PaintEventArgs(graphics, ClientRectangle));
             mBarCode.drawBarcode(fileStream);
         }
 
         /// <summary>
-        /// As with the stream overload, this saves with the settings from the last paint, and an
-        /// existing file is truncated.
+        /// As with the stream overload, the control paints first, and an existing file is
+        /// truncated.
         /// </summary>
         public void drawBarcode(string filename)
         {
+            using (Graphics graphics = CreateGraphics()) OnPaint(new PaintEventArgs(graphics, ClientRectangle));
             mBarCode.drawBarcode(filename);
         }
 
@@ -179,7 +181,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public string CodeText
         {
             get { return mCodeText; }
-            set { mCodeText = value; }
+            set { mCodeText = value; Invalidate(); }
         }
 
         [Category("Barcode Basic")]
@@ -187,7 +189,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public bool ProcessTilde
         {
             get { return mProcessTilde; }
-            set { mProcessTilde = value; }
+            set { mProcessTilde = value; Invalidate(); }
         }
 
         [Description("QRCode data encoding mode")]
@@ -195,7 +197,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public QRCodeDataMode DataMode
         {
             get { return mDataMode; }
-            set { mDataMode = value; }
+            set { mDataMode = value; Invalidate(); }
         }
 
         [Description("QRCode error correction level")]
@@ -203,7 +205,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public QRCodeECL ECL
         {
             get { return mECL; }
-            set { mECL = value; }
+            set { mECL = value; Invalidate(); }
         }
 
         [Category("Barcode Basic")]
@@ -211,7 +213,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public int ECI
         {
             get { return mECI; }
-            set { mECI = value; }
+            set { mECI = value; Invalidate(); }
         }
 
         [Category("Barcode Basic")]
@@ -219,7 +221,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public FNC1 FNC1
         {
             get { return mFNC1; }
-            set { mFNC1 = value; }
+            set { mFNC1 = value; Invalidate(); }
         }
 
         [Category("Barcode Basic")]
@@ -227,7 +229,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public int ApplicationIndicator
         {
             get { return mApplicationIndicator; }
-            set { mApplicationIndicator = value; }
+            set { mApplicationIndicator = value; Invalidate(); }
         }
 
         [Description("Whether to append multi QRCode into one")]
@@ -235,7 +237,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public bool StructureAppend
         {
             get { return mStructuredAppend; }
-            set { mStructuredAppend = value; }
+            set { mStructuredAppend = value; Invalidate(); }
         }
 
         [Description("Symbol count")]
@@ -243,7 +245,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public int SymbolCount
         {
             get { return mSymbolCount; }
-            set { mSymbolCount = value; }
+            set { mSymbolCount = value; Invalidate(); }
         }
 
         [Category("Barcode Basic")]
@@ -251,7 +253,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public int SymbolIndex
         {
             get { return mSymbolIndex; }
-            set { mSymbolIndex = value; }
+            set { mSymbolIndex = value; Invalidate(); }
         }
 
         [Description("Parity")]
@@ -259,7 +261,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public int Parity
         {
             get { return mParity; }
-            set { mParity = value; }
+            set { mParity = value; Invalidate(); }
         }
 
         [Category("Barcode Basic")]
@@ -267,7 +269,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public QRCodeVersion Version
         {
             get { return mVersion; }
-            set { mVersion = value; }
+            set { mVersion = value; Invalidate(); }
         }
 
         [Description("Encoding image format")]
@@ -285,7 +287,7 @@ namespace DorveRex.Barcode.Generator.Windows
             get { return mGraphicsUnit; }
             // Unlike QRCode.GraphicsUnit, this setter does not convert X, the margins or the image
             // size. Those numbers are reinterpreted in the new unit.
-            set { mGraphicsUnit = value; }
+            set { mGraphicsUnit = value; Invalidate(); }
         }
 
         [Category("Barcode Size")]
@@ -293,7 +295,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public float X
         {
             get { return mX; }
-            set { mX = value; }
+            set { mX = value; Invalidate(); }
         }
 
         [Category("Barcode Size")]
@@ -301,7 +303,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public float LeftMargin
         {
             get { return mLeftMargin; }
-            set { mLeftMargin = value; }
+            set { mLeftMargin = value; Invalidate(); }
         }
 
         [Description("Barcode image right margin")]
@@ -309,7 +311,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public float RightMargin
         {
             get { return mRightMargin; }
-            set { mRightMargin = value; }
+            set { mRightMargin = value; Invalidate(); }
         }
 
         [Description("Barcode image top margin")]
@@ -317,7 +319,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public float TopMargin
         {
             get { return mTopMargin; }
-            set { mTopMargin = value; }
+            set { mTopMargin = value; Invalidate(); }
         }
 
         [Category("Barcode Size")]
@@ -325,7 +327,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public float BottomMargin
         {
             get { return mBottomMargin; }
-            set { mBottomMargin = value; }
+            set { mBottomMargin = value; Invalidate(); }
         }
 
         [Category("Barcode Size")]
@@ -333,7 +335,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public int Resolution
         {
             get { return mResolution; }
-            set { mResolution = value; }
+            set { mResolution = value; Invalidate(); }
         }
 
         [Category("Barcode Size")]
@@ -341,7 +343,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public Rotate Rotate
         {
             get { return mRotate; }
-            set { mRotate = value; }
+            set { mRotate = value; Invalidate(); }
         }
 
         /// <summary>
@@ -354,7 +356,7 @@ namespace DorveRex.Barcode.Generator.Windows
         public new float Width
         {
             get { return mBarCodeWidth; }
-            set { mBarCodeWidth = value; }
+            set { mBarCodeWidth = value; Invalidate(); }
         }
 
         /// <summary>
@@ -367,13 +369,13 @@ namespace DorveRex.Barcode.Generator.Windows
         public new float Height
         {
             get { return mBarCodeHeight; }
-            set { mBarCodeHeight = value; }
+            set { mBarCodeHeight = value; Invalidate(); }
         }
 
         public bool AutoResize
         {
             get { return mAutoResize; }
-            set { mAutoResize = value; }
+            set { mAutoResize = value; Invalidate(); }
         }
 
         #endregion
