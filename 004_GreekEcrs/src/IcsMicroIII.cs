@@ -49,19 +49,19 @@ namespace GreekEcrs
             if (tovar.mnozstvo < 0)
                 return Mod(Math.Abs(tovar.cenapozlava * (decimal)tovar.mnozstvo));
 
-            // A negative unit price with a positive quantity becomes a "dis" line for the unit
-            // amount only. The quantity is not applied here.
+            // A negative unit price with a positive quantity becomes a "dis" line for the whole
+            // line amount. For example, 3 × -1.50 gives "dis" 4,50.
             if (tovar.cenapozlava < 0)
-                return string.Format("\"dis\" {0:N2}", Math.Abs(tovar.cenapozlava));
+                return string.Format("\"dis\" {0:N2}", Math.Abs(tovar.cenapozlava * (decimal)tovar.mnozstvo));
 
             if (Setting.ShowDiscountInReceipt)
             {
                 if (tovar.cenapozlava <= tovar.povcena)
                 {
                     // When the sold price is under a tenth of povcena, the item is sent at the
-                    // sold price without a "mod" line. This also catches a zero sold price.
-                    // povcena must not be zero here, because the division would throw.
-                    if ((tovar.cenapozlava / tovar.povcena) < 0.1M)
+                    // sold price without a "mod" line. This also catches a zero sold price, and a
+                    // zero povcena, which is not divided by.
+                    if (tovar.povcena == 0 || (tovar.cenapozlava / tovar.povcena) < 0.1M)
                     {
                         return Plu(tovar, tovar.cenapozlava);
                     }

@@ -353,7 +353,9 @@ namespace txtToReceiptFomat
                             }
                             IinDatatable += 1;
                         }
-                        I = i + 1;
+                        // Goes on from the closing line, emptied, so a template may end with it.
+                        Original[i] = string.Empty;
+                        I = i;
                         StringBuilder.Append(value);
                         break;
                     }
