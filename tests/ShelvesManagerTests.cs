@@ -109,6 +109,11 @@ namespace Tests
                 var dialogs = Ui.CloseDialogs(() => { Find<Button>(form, "btn_Supplier").PerformClick(); Ui.WaitFor(() => false, 1000); }, form);
                 Assert.Empty(dialogs);
                 Assert.Equal(new[] { "Bread village", "Koulouri" }, Names(form));
+
+                // A query with no rows clears the report before it.
+                Find<NumericUpDown>(form, "numericUpDown1").Value = 0;
+                Assert.Empty(Query(form, "btn_Query"));
+                Assert.Equal(0, Table(form).Rows.Count);
             });
         }
 
@@ -239,8 +244,21 @@ namespace Tests
                 string top = null;
                 Ui.CloseDialogs(() => Find<Button>(form, "btn_Export").PerformClick(), form, dialog => top = TopWindow());
                 Assert.Equal("保存为Excel电子表格", top);
+                // A file that cannot be written says so.
+                var dialogs = Ui.CloseDialogs(() => Find<Button>(form, "btn_Export").PerformClick(), form, dialog =>
+                {
+                    if (dialog.Text != "保存为Excel电子表格") return;
+                    dialog.Controls.OfType<ComboBox>().Single(c => c.Text.Length == 0).Text = Path.Combine(Path.GetTempPath(), new string('x', 300) + ".xlsx");
+                    dialog.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+                });
+                Assert.Contains(dialogs, d => d.text.Contains("导出失败"));
+
+                // Empty cells of any type are written empty.
+                var table = Table(form).Copy();
+                table.Columns.Add("Checked", typeof(bool));
+                table.Rows[1]["Cena"] = DBNull.Value;
                 var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
-                new CreateExcelWIthNPOI().CreateExcel(Table(form), file);
+                new CreateExcelWIthNPOI().CreateExcel(table, file);
                 using (var stream = File.OpenRead(file))
                 {
                     var book = new NPOI.XSSF.UserModel.XSSFWorkbook(stream);
@@ -248,6 +266,8 @@ namespace Tests
                     Assert.Equal("nazov", sheet.GetRow(0).GetCell(1).StringCellValue);
                     Assert.Equal("Water 1.5l", sheet.GetRow(1).GetCell(1).StringCellValue);
                     Assert.Equal(0.45, sheet.GetRow(1).GetCell(2).NumericCellValue, 3);
+                    Assert.Equal("", sheet.GetRow(2).GetCell(2).StringCellValue);
+                    Assert.Equal("", sheet.GetRow(1).GetCell(table.Columns.Count - 1).StringCellValue);
                     Assert.Equal(7, sheet.LastRowNum);
                     Assert.Equal(Table(form).Rows.Cast<DataRow>().Count(r => r["Picture"] != DBNull.Value), book.GetAllPictures().Count);
                 }

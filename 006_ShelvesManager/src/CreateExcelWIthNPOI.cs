@@ -40,11 +40,10 @@ namespace ShelvesManager
                     //Đối với hình ảnh ta phải tạo cột picture
                     for (int j = 1; j < columnCount; j++)
                     {
-                        // trả về mã loại kiểu biến
-                        switch (Type.GetTypeCode(dataTable.Columns[j].DataType))
+                        // trả về mã loại kiểu biến; a DBNull value of any column takes the
+                        // default branch, which writes it as its empty ToString text.
+                        switch (dataRow[j] == DBNull.Value ? TypeCode.DBNull : Type.GetTypeCode(dataTable.Columns[j].DataType))
                         {
-                            // A DBNull in a Boolean column makes this cast throw, while the
-                            // default branch writes DBNull as its ToString text.
                             case TypeCode.Boolean:
                                 dataRowt.CreateCell(j).SetCellValue((bool)dataRow[j]);
                                 break;

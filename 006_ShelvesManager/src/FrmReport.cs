@@ -34,9 +34,8 @@ namespace ShelvesManager
             try
             { 
                 var list = await HttpClient.GetFromJsonAsync<List<WarningReport>>("Sklads/BestSeller");
-                // A null or empty reply leaves the previous result on screen unchanged, so an
-                // empty report looks the same as "no change".
-                if (list?.Count > 0)
+                // An empty reply clears the previous result; a null one leaves it unchanged.
+                if (list != null)
                 {
                     Datasource = ListToDatatable(list);
                     FormatDgv(Datasource);
@@ -53,7 +52,7 @@ namespace ShelvesManager
             try
             {
                 var list = await HttpClient.GetFromJsonAsync<List<WarningReport>>("Sklads/Warning");
-                if (list?.Count > 0)
+                if (list != null)
                 {
                     Datasource = ListToDatatable(list);
                     FormatDgv(Datasource);
@@ -70,7 +69,7 @@ namespace ShelvesManager
             try
             {
                 var list = await HttpClient.GetFromJsonAsync<List<WarningReport>>($"Sklads/Shelves/{numericUpDown1.Value}");
-                if (list?.Count > 0)
+                if (list != null)
                 {
                     Datasource = ListToDatatable(list);
                     FormatDgv(Datasource);
@@ -87,7 +86,7 @@ namespace ShelvesManager
             try
             {
                 var list = await HttpClient.GetFromJsonAsync<List<WarningReport>>($"Sklads/Negtive");
-                if (list?.Count > 0)
+                if (list != null)
                 {
                     Datasource = ListToDatatable(list);
                     FormatDgv(Datasource);
@@ -105,10 +104,10 @@ namespace ShelvesManager
                 return;
             try
             {
-                // The trimmed keyword becomes the last path segment of the request. Blank input
-                // never reaches here because of the check above.
-                var list = await HttpClient.GetFromJsonAsync<List<WarningReport>>($"Sklads/Warehouse/" + txt_SupplierName.Text.Trim());
-                if (list?.Count > 0)
+                // The trimmed keyword, escaped, becomes the last path segment of the request. Blank
+                // input never reaches here because of the check above.
+                var list = await HttpClient.GetFromJsonAsync<List<WarningReport>>($"Sklads/Warehouse/" + Uri.EscapeDataString(txt_SupplierName.Text.Trim()));
+                if (list != null)
                 {
                     Datasource = ListToDatatable(list);
                     FormatDgv(Datasource);
@@ -375,12 +374,13 @@ namespace ShelvesManager
             Show();
             if (answer == DialogResult.OK)
             {
-                // The same DataTable the grid is bound to is read on this worker thread while the
-                // loop below keeps the UI responsive.
+                // The worker thread reads a copy of the grid's table, which the UI may change while
+                // the loop below keeps it responsive.
+                var table = Datasource?.Copy();
                 var list_wait = Task.Run(() =>
                 {
                     var CExcel = new CreateExcelWIthNPOI();
-                    CExcel.CreateExcel(Datasource, saveFileDialog.FileName);
+                    CExcel.CreateExcel(table, saveFileDialog.FileName);
                 });
                 Running run = new Running
                 {
@@ -393,11 +393,12 @@ namespace ShelvesManager
                 while (!list_wait.IsCompleted)//如果导出没有完成，循环一直进行
                 {
                     // The loop only ends when the task completes, whether the write succeeds or
-                    // throws. A failed export closes the progress window without showing any
-                    // message.
+                    // throws. A failed export closes the progress window, then says why.
                     Application.DoEvents();//没有此代码则界面假死！
                 }
                 run.Close();
+                if (list_wait.IsFaulted)
+                    MessageBox.Show($"导出失败：{list_wait.Exception.GetBaseException().Message}", "Excel", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }

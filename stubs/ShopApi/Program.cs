@@ -33,7 +33,8 @@ namespace ShopApi
             while (true)
             {
                 var context = listener.GetContext();
-                var path = context.Request.Url.AbsolutePath.Substring(new Uri(prefix).AbsolutePath.Length).Trim('/');
+                // The raw path keeps escaped characters (%2F, %3F) inside their segment.
+                var path = context.Request.RawUrl.Split('?')[0].Substring(new Uri(prefix).AbsolutePath.Length).Trim('/');
                 int status = 200;
                 object answer;
                 try
