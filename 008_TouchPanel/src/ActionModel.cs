@@ -27,12 +27,15 @@ namespace TouchPanel
                     break;
 
                 case NumbericpadAction.MouseEnter:
-                    // Each image access loads a fresh bitmap from the resources.
-                    NumID.Image = Properties.Resources.NumbericPadboderOnmouseover;
+                    // Each image access loads a fresh bitmap from the resources; the one it
+                    // replaces is released.
+                    using (NumID.Image)
+                        NumID.Image = Properties.Resources.NumbericPadboderOnmouseover;
                     NumID.ForeColor = System.Drawing.Color.LightGreen;
                     break;
                 case NumbericpadAction.MouseExit:
-                    NumID.Image = Properties.Resources.NumbericPadboder;
+                    using (NumID.Image)
+                        NumID.Image = Properties.Resources.NumbericPadboder;
                     NumID.ForeColor = System.Drawing.Color.White;
                     break;
                 default:
