@@ -96,7 +96,7 @@ namespace DorveRex.Barcode.Generator.Windows
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            // Every setter invalidates the control, so a property change shows at once. Paint
+            // Every setter but Format invalidates the control, so a change shows at once. Paint
             // handlers run after the barcode is drawn.
             drawBarcode(e.Graphics);
             base.OnPaint(e);

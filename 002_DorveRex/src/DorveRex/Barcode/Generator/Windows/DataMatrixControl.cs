@@ -91,8 +91,9 @@ namespace DorveRex.Barcode.Generator.Windows {
             }
 
             /// <summary>
-            /// Copies every field to the barcode before drawing. Setting a property invalidates the
-            /// control, so the change shows at the next paint. Paint handlers run afterwards.
+            /// Copies every field to the barcode before drawing. Setting a property other than
+            /// Format invalidates the control, so the change shows at the next paint. Paint handlers
+            /// run afterwards.
             /// </summary>
             protected override void OnPaint(PaintEventArgs e) {
                 myBarCode.CodeText = myCodeText;

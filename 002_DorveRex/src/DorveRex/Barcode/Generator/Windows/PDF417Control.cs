@@ -95,9 +95,9 @@ namespace DorveRex.Barcode.Generator.Windows {
             }
 
             /// <summary>
-            /// Copies every field to the barcode before drawing; setters invalidate the control, so
-            /// edits show at the next paint. A property added to this control must also be copied
-            /// here. Paint handlers run afterwards.
+            /// Copies every field to the barcode before drawing; setters but Format invalidate the
+            /// control, so edits show at the next paint. A property added to this control must also
+            /// be copied here. Paint handlers run afterwards.
             /// </summary>
             protected override void OnPaint(PaintEventArgs e) {
                 myBarCode.CodeText = myCodeText;

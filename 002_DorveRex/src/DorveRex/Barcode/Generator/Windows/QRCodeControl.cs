@@ -76,8 +76,8 @@ namespace DorveRex.Barcode.Generator.Windows
         #region Drawing
 
         /// <summary>
-        /// Copies every setting to the inner QRCode on each paint; setters invalidate the control,
-        /// so property changes show up at once. Paint handlers run afterwards.
+        /// Copies every setting to the inner QRCode on each paint; setters but Format invalidate the
+        /// control, so property changes show up at once. Paint handlers run afterwards.
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
