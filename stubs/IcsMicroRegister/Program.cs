@@ -1,5 +1,5 @@
 // Stand-in for the ICS Micro fiscal register (a device): not the register's firmware, only what
-// the driver in 004_GreekEcrs needs from it. Started with the exchange file's path, it waits for
+// the driver in GreekEcrs needs from it. Started with the exchange file's path, it waits for
 // the command file, "prints" its commands to the result file the "resFile:" line names (beside the
 // exchange file) with the totals computed from them, and deletes the command file, again and
 // again until it is stopped. With --once it stops after one file.

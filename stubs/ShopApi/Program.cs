@@ -1,5 +1,5 @@
 // Stand-in for the shop's stock API, which runs on the main cash desk: not that server, only the
-// routes the shelves report window (006_ShelvesManager) calls, answered from the stock data file
+// routes the shelves report window (ShelvesManager) calls, answered from the stock data file
 // stock.json beside it. Started with the base address the program's config names (ApiAddress,
 // e.g. http://127.0.0.1:5180/api/), it listens there until it is stopped.
 using System;
