@@ -86,8 +86,8 @@ namespace Elements {
             /// A new element is a full-height bar of one module width with no set module height.
             /// </summary>
             public BarElement() {
-                type = 0;
-                typeEx = 0;
+                type = TYPE_BAR;
+                typeEx = TYPEEX_NONE;
                 moduleWidth = 1.0F;
                 heightRatio = 1.0F;
                 interval = false;
@@ -99,7 +99,7 @@ namespace Elements {
             /// height.
             /// </summary>
             public void setAscender(float ratio) {
-                typeEx = 3;
+                typeEx = TYPEEX_ASCENDER;
                 heightRatio = ratio;
             }
 
@@ -107,7 +107,7 @@ namespace Elements {
             /// Uses the TYPEEX_DESCENDER code together with the given height ratio.
             /// </summary>
             public void setDescender(float ratio) {
-                typeEx = 4;
+                typeEx = TYPEEX_DESCENDER;
                 heightRatio = ratio;
             }
 
@@ -115,7 +115,7 @@ namespace Elements {
             /// Uses the TYPEEX_TRACKER code together with the given height ratio.
             /// </summary>
             public void setTracker(float ratio) {
-                typeEx = 2;
+                typeEx = TYPEEX_TRACKER;
                 heightRatio = ratio;
             }
 
@@ -188,7 +188,7 @@ namespace Elements {
                 if (abstractBar == null) {
                     return;
                 }
-                if (abstractBar.getType() == -1) {
+                if (abstractBar.getType() == BarElement.TYPE_INVALID) {
                     return;
                 }
 
