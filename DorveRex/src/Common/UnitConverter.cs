@@ -183,11 +183,11 @@ namespace Common {
                 if ((uom == UnitOfMeasure_Inch) || (uom == UnitOfMeasure_CM)) {
                     float fontSize = aFont.SizeInPoints;
                     if (dpi < 72) {
-                        return new Font(aFont.FontFamily, (float)fontSize, aFont.Style);
+                        return new Font(aFont.FontFamily, fontSize, aFont.Style);
                     } else {
                         // The 0.5 is added but the result is not rounded down, so 12 pt at 300 dpi
                         // gives 50.5.
-                        double fontsize = (double)fontSize * (double)dpi / 72 + 0.5;
+                        double fontsize = (double)fontSize * dpi / 72 + 0.5;
                         return new Font(aFont.FontFamily, (float)fontsize, aFont.Style);
                     }
                 }

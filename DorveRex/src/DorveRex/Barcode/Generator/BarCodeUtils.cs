@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Drawing;
 using System.Collections.Specialized;
-using system = System;
 
 namespace DorveRex.Barcode.Generator
 {
@@ -153,7 +152,7 @@ namespace DorveRex.Barcode.Generator
         /// <param name="names"></param>
         /// <param name="defaultValue"></param>
         /// <returns></returns>
-        public static system.Drawing.Imaging.ImageFormat parseParamterImageFormat(NameValueCollection queryString, String[] names, System.Drawing.Imaging.ImageFormat defaultValue)
+        public static System.Drawing.Imaging.ImageFormat parseParamterImageFormat(NameValueCollection queryString, String[] names, System.Drawing.Imaging.ImageFormat defaultValue)
         {
             // A default with no name in convertImageFormat2String becomes "", which
             // convertString2ImageFormat maps back to that same default.
@@ -167,16 +166,16 @@ namespace DorveRex.Barcode.Generator
         /// <param name="value"></param>
         /// <param name="defaultValue"></param>
         /// <returns></returns>
-        public static system.Drawing.Imaging.ImageFormat convertString2ImageFormat(String value, system.Drawing.Imaging.ImageFormat defaultValue)
+        public static System.Drawing.Imaging.ImageFormat convertString2ImageFormat(String value, System.Drawing.Imaging.ImageFormat defaultValue)
         {
             // Case-insensitive; jpg/jpeg and tif/tiff are both accepted, and anything unrecognised
             // returns defaultValue.
             value = value.ToLower();
-            if (value.Equals("gif")) return system.Drawing.Imaging.ImageFormat.Gif;
-            if (value.Equals("jpg") || value.Equals("jpeg")) return system.Drawing.Imaging.ImageFormat.Jpeg;
-            if (value.Equals("png")) return system.Drawing.Imaging.ImageFormat.Png;
-            if (value.Equals("bmp")) return system.Drawing.Imaging.ImageFormat.Bmp;
-            if (value.Equals("tiff") || value.Equals("tif")) return system.Drawing.Imaging.ImageFormat.Tiff;
+            if (value.Equals("gif")) return System.Drawing.Imaging.ImageFormat.Gif;
+            if (value.Equals("jpg") || value.Equals("jpeg")) return System.Drawing.Imaging.ImageFormat.Jpeg;
+            if (value.Equals("png")) return System.Drawing.Imaging.ImageFormat.Png;
+            if (value.Equals("bmp")) return System.Drawing.Imaging.ImageFormat.Bmp;
+            if (value.Equals("tiff") || value.Equals("tif")) return System.Drawing.Imaging.ImageFormat.Tiff;
             return defaultValue;
         }
 
@@ -185,15 +184,15 @@ namespace DorveRex.Barcode.Generator
         /// </summary>
         /// <param name="format"></param>
         /// <returns></returns>
-        public static String convertImageFormat2String(system.Drawing.Imaging.ImageFormat format)
+        public static String convertImageFormat2String(System.Drawing.Imaging.ImageFormat format)
         {
             // The names written here ("jpg", "tif") are among those convertString2ImageFormat
             // accepts, so the pair round-trips. Any other format, including null, gives "".
-            if (format == system.Drawing.Imaging.ImageFormat.Gif) return "gif";
-            if (format == system.Drawing.Imaging.ImageFormat.Jpeg) return "jpg";
-            if (format == system.Drawing.Imaging.ImageFormat.Png) return "png";
-            if (format == system.Drawing.Imaging.ImageFormat.Bmp) return "bmp";
-            if (format == system.Drawing.Imaging.ImageFormat.Tiff) return "tif";
+            if (format == System.Drawing.Imaging.ImageFormat.Gif) return "gif";
+            if (format == System.Drawing.Imaging.ImageFormat.Jpeg) return "jpg";
+            if (format == System.Drawing.Imaging.ImageFormat.Png) return "png";
+            if (format == System.Drawing.Imaging.ImageFormat.Bmp) return "bmp";
+            if (format == System.Drawing.Imaging.ImageFormat.Tiff) return "tif";
             return "";
         }
 
@@ -249,10 +248,9 @@ namespace DorveRex.Barcode.Generator
                     fontStyle = parseFontStyle(s[2], defaultFont.Style);//使用逗号或空格分隔的若干个英文单词组合为风格值
                 }
 
-                Font retFont = new Font(fontName, fontSize, fontStyle);
-                return retFont;
+                return new Font(fontName, fontSize, fontStyle);
             }
-            catch (system.Exception)
+            catch (System.Exception)
             {
                 return defaultFont;
             }
@@ -273,9 +271,9 @@ namespace DorveRex.Barcode.Generator
                 return "";
             }
 
-            string regex = "|";
-            string fontStr = font.Name + regex;
-            fontStr += font.Size + regex;
+            string separator = "|";
+            string fontStr = font.Name + separator;
+            fontStr += font.Size + separator;
             bool hasStyle = false;//标识是否有风格
             if (font.Bold)
             {
@@ -309,12 +307,12 @@ namespace DorveRex.Barcode.Generator
         /// <param name="value"></param>
         /// <param name="defaultFontStyle"></param>
         /// <returns></returns>
-        private static system.Drawing.FontStyle parseFontStyle(String value, FontStyle defaultFontStyle)
+        private static System.Drawing.FontStyle parseFontStyle(String value, FontStyle defaultFontStyle)
         {
             // Words are split on commas and spaces and matched case-insensitively; unknown and
             // empty words are ignored and the result starts from Regular, so "Bold Italic" gives
             // Bold | Italic.
-            system.Drawing.FontStyle ret = FontStyle.Regular;
+            System.Drawing.FontStyle ret = FontStyle.Regular;
             String[] words = value.Split(new char[] { ',', ' ' });
             foreach (String word in words)
             {
@@ -533,7 +531,7 @@ namespace DorveRex.Barcode.Generator
                 }
                 return (SymbologyType)i;
             }
-            catch (system.Exception)
+            catch (System.Exception)
             {
                 return SymbologyType.Code128;
             }
