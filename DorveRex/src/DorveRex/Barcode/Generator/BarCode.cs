@@ -13,7 +13,7 @@ namespace DorveRex.Barcode.Generator
     /// </summary>
     public class BarCode
     {
-        #region MARKDOWN
+        #region Drawing
 
         /// <summary>
         /// A new instance takes every setting from the static Default fields. Changing a default

@@ -22,7 +22,7 @@ namespace DorveRex.Barcode.Generator
             InitializeConstructor();
         }   
 
-        #region MARKDOWN
+        #region Drawing
 
         /// <summary>
         /// Copies each static default into its own field, so this instance keeps its values even if
