@@ -74,7 +74,7 @@ namespace DorveRex.Barcode.Generator
 
         private Boolean _autoResize;
 
-        private Licensing.TrialWatermark barcode;
+        private Licensing.TrialWatermark encoder;
 
         public DataMatrix()
         {
@@ -106,7 +106,7 @@ namespace DorveRex.Barcode.Generator
             _autoResize = DefaultAutoResize;
             // Every drawing method calls ApplySettings first, which replaces this instance, so
             // this one never draws.
-            barcode = new Licensing.TrialWatermark();
+            encoder = new Licensing.TrialWatermark();
         }
 
         /// <summary>
@@ -115,37 +115,37 @@ namespace DorveRex.Barcode.Generator
         /// </summary>
         internal void ApplySettings()
         {
-            barcode = new Licensing.TrialWatermark();
-            barcode.setType(102);
-            barcode.setData(_codeText);
-            barcode.setAutoResizing(_autoResize);
-            barcode.setProcessTilde(_processTilde);
+            encoder = new Licensing.TrialWatermark();
+            encoder.setType(102);
+            encoder.setData(_codeText);
+            encoder.setAutoResizing(_autoResize);
+            encoder.setProcessTilde(_processTilde);
             // Enum values are passed as plain integers, so their numeric values reach the renderer
             // and renumbering these enums changes the output.
-            barcode.setDataMode((int)_dataMode);
-            barcode.setFormatMode((int)_formatMode);
-            barcode.setFnc1Mode((int)_fnc1);
-            barcode.setApplicationIndicator(_applicationIndicator);
-            barcode.setStructuredAppend(_structureAppend);
-            barcode.setSymbolCount(_symbolCount);
-            barcode.setSymbolIndex(_symbolIndex);
-            barcode.setFileID(_fileId);
+            encoder.setDataMode((int)_dataMode);
+            encoder.setFormatMode((int)_formatMode);
+            encoder.setFnc1Mode((int)_fnc1);
+            encoder.setApplicationIndicator(_applicationIndicator);
+            encoder.setStructuredAppend(_structureAppend);
+            encoder.setSymbolCount(_symbolCount);
+            encoder.setSymbolIndex(_symbolIndex);
+            encoder.setFileID(_fileId);
 
             // Unit and rotation go through mapping switches instead of casts, so the codes sent
             // stay 0, 1, 2 (and 3 for rotation) whatever order the enums are declared in.
-            barcode.setUOM(BarCodeUtils.UnitToCode(_graphicsUnit));
+            encoder.setUOM(BarCodeUtils.UnitToCode(_graphicsUnit));
             // There is no separate height setting: X supplies both the bar width and the bar
             // height.
-            barcode.setBarWidth(_X);
-            barcode.setBarHeight(_X);
-            barcode.setLeftMargin(_leftMargin);
-            barcode.setRightMargin(_rightMargin);
-            barcode.setTopMargin(_topMargin);
-            barcode.setBottomMargin(_bottomMargin);
-            barcode.setResolution(_resolution);
-            barcode.setRotate(BarCodeUtils.RotateToCode(_rotate));
-            barcode.setBarcodeWidth(_barCodeWidth);
-            barcode.setBarcodeHeight(_barCodeHeight);
+            encoder.setBarWidth(_X);
+            encoder.setBarHeight(_X);
+            encoder.setLeftMargin(_leftMargin);
+            encoder.setRightMargin(_rightMargin);
+            encoder.setTopMargin(_topMargin);
+            encoder.setBottomMargin(_bottomMargin);
+            encoder.setResolution(_resolution);
+            encoder.setRotate(BarCodeUtils.RotateToCode(_rotate));
+            encoder.setBarcodeWidth(_barCodeWidth);
+            encoder.setBarcodeHeight(_barCodeHeight);
         }
 
         /// <summary>
@@ -175,7 +175,7 @@ namespace DorveRex.Barcode.Generator
         public void drawBarcode(Graphics graphics)
         {
             ApplySettings();
-            barcode.renderBarcode(graphics);
+            encoder.renderBarcode(graphics);
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace DorveRex.Barcode.Generator
         public Bitmap drawBarcode()
         {
             ApplySettings();
-            return barcode.renderBarcode();
+            return encoder.renderBarcode();
         }
 
         /// <summary>
@@ -220,7 +220,7 @@ namespace DorveRex.Barcode.Generator
             // Encoding follows Format. The stream is not closed here; the String overload closes
             // its own stream after this returns.
             ApplySettings();
-            barcode.renderBarcode(fileStream, _format);
+            encoder.renderBarcode(fileStream, _format);
         }
 
         #region properties

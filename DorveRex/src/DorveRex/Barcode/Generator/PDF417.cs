@@ -152,7 +152,7 @@ namespace DorveRex.Barcode.Generator {
             /// <summary>
             /// Replaced on every draw. It holds no settings between draws.
             /// </summary>
-            private TrialWatermark myBarCode;
+            private TrialWatermark myEncoder;
 
             /// <summary>
             /// Each field starts from the matching static Default value as it stands at
@@ -190,7 +190,7 @@ namespace DorveRex.Barcode.Generator {
 
                 myAutoResize = DefaultAutoResize;
 
-                myBarCode = new TrialWatermark();
+                myEncoder = new TrialWatermark();
             }
 
             /// <summary>
@@ -199,43 +199,43 @@ namespace DorveRex.Barcode.Generator {
             /// the properties.
             /// </summary>
             internal void ConfigureEncoder() {
-                myBarCode = new TrialWatermark();
+                myEncoder = new TrialWatermark();
 
                 // The encoder takes a numeric type code, and this class always passes 101.
-                myBarCode.setType(101);
-                myBarCode.setData(myCodeText);
-                myBarCode.setAutoResizing(myAutoResize);
-                myBarCode.setProcessTilde(myProcessTilde);
+                myEncoder.setType(101);
+                myEncoder.setData(myCodeText);
+                myEncoder.setAutoResizing(myAutoResize);
+                myEncoder.setProcessTilde(myProcessTilde);
 
                 // The enums are passed as their underlying integer values. Reordering enum members
                 // would change what the encoder receives.
-                myBarCode.setDataMode((int)myDataMode);
-                myBarCode.setEcl((int)myECL);
-                myBarCode.setRowCount(myRowCount);
-                myBarCode.setColumnCount(myColumnCount);
-                myBarCode.setTruncated(myTruncated);
-                myBarCode.setMacro(myMacro);
-                myBarCode.setMacroSegmentIndex(myMacroSegmentIndex);
-                myBarCode.setMacroSegmentCount(myMacroSegmentCount);
-                myBarCode.setMacroFileIndex(myMacroFileIndex);
-                myBarCode.setUOM(BarCodeUtils.UnitToCode(myGraphicsUnit));
-                myBarCode.setBarWidth(myX);
+                myEncoder.setDataMode((int)myDataMode);
+                myEncoder.setEcl((int)myECL);
+                myEncoder.setRowCount(myRowCount);
+                myEncoder.setColumnCount(myColumnCount);
+                myEncoder.setTruncated(myTruncated);
+                myEncoder.setMacro(myMacro);
+                myEncoder.setMacroSegmentIndex(myMacroSegmentIndex);
+                myEncoder.setMacroSegmentCount(myMacroSegmentCount);
+                myEncoder.setMacroFileIndex(myMacroFileIndex);
+                myEncoder.setUOM(BarCodeUtils.UnitToCode(myGraphicsUnit));
+                myEncoder.setBarWidth(myX);
                 // Row height is derived from the module width and the ratio. For example, X = 2
                 // with the default ratio 0.3333333 gives a height of about 6. A ratio of 0 gives
                 // an infinite float rather than an exception.
-                myBarCode.setBarHeight(myX / myXtoYRatio);
+                myEncoder.setBarHeight(myX / myXtoYRatio);
 
-                myBarCode.setLeftMargin(myLeftMargin);
-                myBarCode.setRightMargin(myRightMargin);
-                myBarCode.setTopMargin(myTopMargin);
-                myBarCode.setBottomMargin(myBottomMargin);
+                myEncoder.setLeftMargin(myLeftMargin);
+                myEncoder.setRightMargin(myRightMargin);
+                myEncoder.setTopMargin(myTopMargin);
+                myEncoder.setBottomMargin(myBottomMargin);
 
-                myBarCode.setResolution(myResolution);
+                myEncoder.setResolution(myResolution);
                 // Rotation is passed through BarCodeUtils.RotateToCode, beside UnitToCode for the
                 // unit.
-                myBarCode.setRotate(BarCodeUtils.RotateToCode(myRotate));
-                myBarCode.setBarcodeWidth(myBarCodeWidth);
-                myBarCode.setBarcodeHeight(myBarCodeHeight);
+                myEncoder.setRotate(BarCodeUtils.RotateToCode(myRotate));
+                myEncoder.setBarcodeWidth(myBarCodeWidth);
+                myEncoder.setBarcodeHeight(myBarCodeHeight);
             }
 
             /// <summary>
@@ -267,7 +267,7 @@ namespace DorveRex.Barcode.Generator {
                 // used.
                 ConfigureEncoder();
 
-                myBarCode.renderBarcode(graphics);
+                myEncoder.renderBarcode(graphics);
             }
 
             /// <summary>
@@ -277,7 +277,7 @@ namespace DorveRex.Barcode.Generator {
                 // The returned Bitmap is a new object, and the caller owns it.
                 ConfigureEncoder();
 
-                return myBarCode.renderBarcode();
+                return myEncoder.renderBarcode();
             }
 
             /// <summary>
@@ -308,7 +308,7 @@ namespace DorveRex.Barcode.Generator {
                 ConfigureEncoder();
 
                 // Writes in the image format held in Format, which defaults to PNG.
-                myBarCode.renderBarcode(fileStream, myFormat);
+                myEncoder.renderBarcode(fileStream, myFormat);
             }
 
             /// <summary>
