@@ -8,17 +8,17 @@ namespace txtToReceiptFomat
 { 
     public class Format
     {
-        private setting GetSetting { get; set; }
+        private setting Setting { get; set; }
         private Language Language { get; set; }
         public int CharactersInLine { get; }
         private string PrinterType { get; set; }
 
-        public Format(setting settt, int CharactersInLine)
+        public Format(setting setting, int CharactersInLine)
         {
-            this.GetSetting = settt;
+            this.Setting = setting;
             this.CharactersInLine = CharactersInLine;
-            this.PrinterType = settt.FiscalPrinterType;
-            this.Language = new Language(settt);
+            this.PrinterType = setting.FiscalPrinterType;
+            this.Language = new Language(setting);
         }
 
         private string[] ReadTxtFile(string FileAddress, string FileName)
@@ -108,17 +108,17 @@ namespace txtToReceiptFomat
         private string Dictionary(BillInfo ThisBill, string KeyWords, int WhiteSpase = 0)
         {
             string value = string.Empty;
-            string para2 = string.Empty;
+            string parameter = string.Empty;
             if (KeyWords.Contains("="))
             {
-                var bb = KeyWords.Split(new[] { '=' }, 2);
-                KeyWords = bb[0];
-                para2 = bb[1];
+                var parts = KeyWords.Split(new[] { '=' }, 2);
+                KeyWords = parts[0];
+                parameter = parts[1];
             }
             switch (KeyWords.ToLower())
             {
                 case "cashdesk":
-                    value = GetSetting.PokladnaNickName;
+                    value = Setting.PokladnaNickName;
                     break;
                 case "dateandtime":
                     if (WhiteSpase == 0)
@@ -168,7 +168,7 @@ namespace txtToReceiptFomat
                     break;
                 case "mnozstvo":
                     decimal AmountValue = Convert.ToDecimal(ThisBill.GoodsListForStore(ThisBill.isWipe).Rows[IinDatatable]["mnozstvo"]);
-                    string q = AmountValue == Math.Round(AmountValue, 0)? string.Format(GetSetting.CurrentCultureInfo, "{0:N0}", AmountValue) : (System.Math.Round(AmountValue, 1) == System.Math.Round(AmountValue, 2) ? string.Format(GetSetting.CurrentCultureInfo, "{0:N1}", AmountValue) : string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", AmountValue));
+                    string q = AmountValue == Math.Round(AmountValue, 0)? string.Format(Setting.CurrentCultureInfo, "{0:N0}", AmountValue) : (System.Math.Round(AmountValue, 1) == System.Math.Round(AmountValue, 2) ? string.Format(Setting.CurrentCultureInfo, "{0:N1}", AmountValue) : string.Format(Setting.CurrentCultureInfo, "{0:N2}", AmountValue));
                     if (WhiteSpase > 0)
                     {
                         value = q.PadLeft(WhiteSpase, ' ');
@@ -182,22 +182,22 @@ namespace txtToReceiptFomat
                 case "pcena":
                     if (WhiteSpase > 0)
                     {
-                        value = string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", ThisBill.GoodsListForStore(ThisBill.isWipe).Rows[IinDatatable]["cenapozlava"]).PadLeft(WhiteSpase, ' ');
+                        value = string.Format(Setting.CurrentCultureInfo, "{0:N2}", ThisBill.GoodsListForStore(ThisBill.isWipe).Rows[IinDatatable]["cenapozlava"]).PadLeft(WhiteSpase, ' ');
                     }
                     else if (WhiteSpase < 0)
                     {
-                        value = string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", ThisBill.GoodsListForStore(ThisBill.isWipe).Rows[IinDatatable]["cenapozlava"]).PadRight(Math.Abs(WhiteSpase), ' ');
+                        value = string.Format(Setting.CurrentCultureInfo, "{0:N2}", ThisBill.GoodsListForStore(ThisBill.isWipe).Rows[IinDatatable]["cenapozlava"]).PadRight(Math.Abs(WhiteSpase), ' ');
                     }
                     else value = "Error Format";
                     break;
                 case "spolu":
                     if (WhiteSpase > 0)
                     {
-                        value = string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", ThisBill.GoodsListForStore(ThisBill.isWipe).Rows[IinDatatable]["Suma"]).PadLeft(WhiteSpase, ' ');
+                        value = string.Format(Setting.CurrentCultureInfo, "{0:N2}", ThisBill.GoodsListForStore(ThisBill.isWipe).Rows[IinDatatable]["Suma"]).PadLeft(WhiteSpase, ' ');
                     }
                     else if (WhiteSpase < 0)
                     {
-                        value = string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", ThisBill.GoodsListForStore(ThisBill.isWipe).Rows[IinDatatable]["Suma"]).PadRight(Math.Abs(WhiteSpase), ' ');
+                        value = string.Format(Setting.CurrentCultureInfo, "{0:N2}", ThisBill.GoodsListForStore(ThisBill.isWipe).Rows[IinDatatable]["Suma"]).PadRight(Math.Abs(WhiteSpase), ' ');
                     }
                     else value = "Error Format";
                     break;
@@ -222,14 +222,14 @@ namespace txtToReceiptFomat
                             }
                             if ((poskZaBal > 0) && (poskZaBal < 10000) && (poskZaBal > povcena))
                             {
-                                value += string.Format(GetSetting.CurrentCultureInfo, "{0}:{1:N2}", Pov, poskZaBal);
+                                value += string.Format(Setting.CurrentCultureInfo, "{0}:{1:N2}", Pov, poskZaBal);
                             }
                             else if (isdiscount)
                             {
-                                value += string.Format(GetSetting.CurrentCultureInfo, "{0}:{1:N2}", Pov, povcena);
+                                value += string.Format(Setting.CurrentCultureInfo, "{0}:{1:N2}", Pov, povcena);
                             }
                             if (SumaBeforeWipe != Sum)
-                                value += string.Format(GetSetting.CurrentCultureInfo, "{0}:{1:N2}", Sa, SumaBeforeWipe);
+                                value += string.Format(Setting.CurrentCultureInfo, "{0}:{1:N2}", Sa, SumaBeforeWipe);
 
                         }
                         else
@@ -241,11 +241,11 @@ namespace txtToReceiptFomat
                 case "obrat":
                     if (WhiteSpase > 0)
                     {
-                        value = string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", ThisBill.Billsuma(ThisBill.isWipe)).PadLeft(WhiteSpase, ' ');
+                        value = string.Format(Setting.CurrentCultureInfo, "{0:N2}", ThisBill.Billsuma(ThisBill.isWipe)).PadLeft(WhiteSpase, ' ');
                     }
                     else if (WhiteSpase < 0)
                     {
-                        value = string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", ThisBill.Billsuma(ThisBill.isWipe)).PadRight(Math.Abs(WhiteSpase), ' ');
+                        value = string.Format(Setting.CurrentCultureInfo, "{0:N2}", ThisBill.Billsuma(ThisBill.isWipe)).PadRight(Math.Abs(WhiteSpase), ' ');
                     }
                     else value = "Error Format";
                     break;
@@ -254,33 +254,33 @@ namespace txtToReceiptFomat
                     if (WhiteSpase > 0)
                     {
                         plateb = WhiteSpase == 12 ? ThisBill.Billsuma(ThisBill.isWipe) : plateb;
-                        value = string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", plateb).PadLeft(WhiteSpase, ' ');
+                        value = string.Format(Setting.CurrentCultureInfo, "{0:N2}", plateb).PadLeft(WhiteSpase, ' ');
                     }
                     else if (WhiteSpase < 0)
                     {
-                        value = string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", plateb).PadRight(Math.Abs(WhiteSpase), ' ');
+                        value = string.Format(Setting.CurrentCultureInfo, "{0:N2}", plateb).PadRight(Math.Abs(WhiteSpase), ' ');
                     }
                     else value = "Error Format";
                     break;
                 case "zaklad":
                     if (WhiteSpase > 0)
                     { 
-                        value = string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", ThisBill.BillZaklad(ThisBill.isWipe)).PadLeft(WhiteSpase, ' ');
+                        value = string.Format(Setting.CurrentCultureInfo, "{0:N2}", ThisBill.BillZaklad(ThisBill.isWipe)).PadLeft(WhiteSpase, ' ');
                     }
                     else if (WhiteSpase < 0)
                     {
-                        value = string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", ThisBill.BillZaklad(ThisBill.isWipe)).PadRight(Math.Abs(WhiteSpase), ' ');
+                        value = string.Format(Setting.CurrentCultureInfo, "{0:N2}", ThisBill.BillZaklad(ThisBill.isWipe)).PadRight(Math.Abs(WhiteSpase), ' ');
                     }
                     else value = "Error Format";
                     break;
                 case "dan":
                     if (WhiteSpase > 0)
                     {
-                        value = string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", ThisBill.BillDPH(ThisBill.isWipe)).PadLeft(WhiteSpase, ' ');
+                        value = string.Format(Setting.CurrentCultureInfo, "{0:N2}", ThisBill.BillDPH(ThisBill.isWipe)).PadLeft(WhiteSpase, ' ');
                     }
                     else if (WhiteSpase < 0)
                     {
-                        value = string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", ThisBill.BillDPH(ThisBill.isWipe)).PadRight(Math.Abs(WhiteSpase), ' ');
+                        value = string.Format(Setting.CurrentCultureInfo, "{0:N2}", ThisBill.BillDPH(ThisBill.isWipe)).PadRight(Math.Abs(WhiteSpase), ' ');
                     }
                     else value = "Error Format";
                     break;
@@ -292,7 +292,7 @@ namespace txtToReceiptFomat
                 case "discount":
                     if (WhiteSpase == 0)
                         if (ThisBill.TotalDiscount > 0)
-                            value = string.Format(GetSetting.CurrentCultureInfo, "Suma brutto:{0:N2}EUR Zľava:{1:N2}EUR{2}", ThisBill.SumBefDiscount, ThisBill.TotalDiscount, Environment.NewLine);
+                            value = string.Format(Setting.CurrentCultureInfo, "Suma brutto:{0:N2}EUR Zľava:{1:N2}EUR{2}", ThisBill.SumBefDiscount, ThisBill.TotalDiscount, Environment.NewLine);
                         else
                             value = string.Empty;
                     else
@@ -302,7 +302,7 @@ namespace txtToReceiptFomat
                     if (ThisBill.RoundingAmount != 0)
                     {
                         value = $"Zaokrúhlenie:";
-                        string RoundingAmount = string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", ThisBill.RoundingAmount);
+                        string RoundingAmount = string.Format(Setting.CurrentCultureInfo, "{0:N2}", ThisBill.RoundingAmount);
                         value = value.PadRight(CharactersInLine - RoundingAmount.Length);
                         value += RoundingAmount;
                     }
@@ -310,7 +310,7 @@ namespace txtToReceiptFomat
                 case "points":
                     if (WhiteSpase == 0)
                         if (ThisBill.ThisVIP.CardNumber != 0)
-                            value = string.Format(GetSetting.CurrentCultureInfo, "VIP:{0} -{1}% Body:{2:N2}{3}", ThisBill.ThisVIP.CardNumber, ThisBill.ThisVIP.DiscountRate, ThisBill.ThisVIP.Kredit, Environment.NewLine);
+                            value = string.Format(Setting.CurrentCultureInfo, "VIP:{0} -{1}% Body:{2:N2}{3}", ThisBill.ThisVIP.CardNumber, ThisBill.ThisVIP.DiscountRate, ThisBill.ThisVIP.Kredit, Environment.NewLine);
                         else
                             value = string.Empty;
                     else
@@ -361,130 +361,123 @@ namespace txtToReceiptFomat
                     }
                 case "payment":
                     {
-                        int num = CharactersInLine;
-                        string value2 = Language.ErrorMessage(9705).LanguageList; //"Prijem"
-                        string value3 = Language.ErrorMessage(9704).LanguageList; // "Obrat"
-                        string value4 = string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", ThisBill.Prijem);
-                        string value5 = string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", ThisBill.Billsuma(ThisBill.isWipe));
+                        string prijemLabel = Language.ErrorMessage(9705).LanguageList; //"Prijem"
+                        string obratLabel = Language.ErrorMessage(9704).LanguageList; // "Obrat"
+                        string prijem = string.Format(Setting.CurrentCultureInfo, "{0:N2}", ThisBill.Prijem);
+                        string obrat = string.Format(Setting.CurrentCultureInfo, "{0:N2}", ThisBill.Billsuma(ThisBill.isWipe));
                         if (ThisBill.Prijem <= 0m)
                         {
-                            value = value3 + " ".PadRight(num - value3.Length - value5.Length) + value5;
+                            value = obratLabel + " ".PadRight(CharactersInLine - obratLabel.Length - obrat.Length) + obrat;
                         }
                         else
                         {
-                            value = value2 + " ".PadRight(num - value2.Length - value4.Length) + value4;
+                            value = prijemLabel + " ".PadRight(CharactersInLine - prijemLabel.Length - prijem.Length) + prijem;
                         }
                         if (ThisBill.Vratit != 0m)
                         {
-                            string value6 = Language.ErrorMessage(9702).LanguageList; //"Vratit"
-                            string value7 = string.Format(GetSetting.CurrentCultureInfo, "{0:N2}", ThisBill.Vratit);
+                            string vratitLabel = Language.ErrorMessage(9702).LanguageList; //"Vratit"
+                            string vratit = string.Format(Setting.CurrentCultureInfo, "{0:N2}", ThisBill.Vratit);
                             value += Environment.NewLine;
-                            value = value + value6 + " ".PadRight(num - value6.Length - value7.Length) + value7;
+                            value = value + vratitLabel + " ".PadRight(CharactersInLine - vratitLabel.Length - vratit.Length) + vratit;
                         }
                         break;
                     }
                 case "bold":
                     {
-                        string value8 = "<" + KeyWords + ">";
+                        string openTag = "<" + KeyWords + ">";
                         int i = I;
-                        StringBuilder stringBuilder2 = new StringBuilder();
-                        stringBuilder2.Append(Original[I].Substring(Original[I].IndexOf(value8) + value8.Length));
+                        StringBuilder block = new StringBuilder();
+                        block.Append(Original[I].Substring(Original[I].IndexOf(openTag) + openTag.Length));
                         while (!Original[i].Contains("</Bold>"))
                         {
                             i += 1;
-                            stringBuilder2.AppendLine().Append(Original[i]);
+                            block.AppendLine().Append(Original[i]);
                         }
                         for (int k = I + 1; k <= i; k++) Original[k] = string.Empty;
-                        stringBuilder2.Replace("</Bold>", string.Empty);
-                        stringBuilder2.Replace("</bold>", string.Empty);
-                        value = $"[bold]{stringBuilder2.ToString()}[/bold]";
+                        block.Replace("</Bold>", string.Empty);
+                        block.Replace("</bold>", string.Empty);
+                        value = $"[bold]{block}[/bold]";
                         break;
                     }
                 case "higher":
                     {
-                        string value8 = "<" + KeyWords + ">";
+                        string openTag = "<" + KeyWords + ">";
                         int j = I;
-                        StringBuilder stringBuilder3 = new StringBuilder();
-                        stringBuilder3.Append(Original[I].Substring(Original[I].IndexOf(value8) + value8.Length));
+                        StringBuilder block = new StringBuilder();
+                        block.Append(Original[I].Substring(Original[I].IndexOf(openTag) + openTag.Length));
                         while (!Original[j].Contains("</Higher>"))
                         {
                             j += 1;
-                            stringBuilder3.AppendLine().Append(Original[j]);
+                            block.AppendLine().Append(Original[j]);
                         }
                         for (int k = I + 1; k <= j; k++) Original[k] = string.Empty;
-                        stringBuilder3.Replace("</Higher>", string.Empty);
-                        stringBuilder3.Replace("</higher>", string.Empty);
-                        value = $"[higher]{stringBuilder3.ToString()}[/higher]";
+                        block.Replace("</Higher>", string.Empty);
+                        block.Replace("</higher>", string.Empty);
+                        value = $"[higher]{block}[/higher]";
                         break;
                     }
                 case "widerhigher":
                     {
-                        string value8 = "<" + KeyWords + ">";
+                        string openTag = "<" + KeyWords + ">";
                         int j = I;
-                        StringBuilder stringBuilder3 = new StringBuilder();
-                        stringBuilder3.Append(Original[I].Substring(Original[I].IndexOf(value8) + value8.Length));
+                        StringBuilder block = new StringBuilder();
+                        block.Append(Original[I].Substring(Original[I].IndexOf(openTag) + openTag.Length));
                         while (!Original[j].Contains("</WiderHigher>"))
                         {
                             j += 1;
-                            stringBuilder3.AppendLine().Append(Original[j]);
+                            block.AppendLine().Append(Original[j]);
                         }
                         for (int k = I + 1; k <= j; k++) Original[k] = string.Empty;
-                        stringBuilder3.Replace("</WiderHigher>", string.Empty);
-                        stringBuilder3.Replace("</widerhigher>", string.Empty);
-                        value = $"[widerhigher]{stringBuilder3.ToString()}[/widerhigher]";
+                        block.Replace("</WiderHigher>", string.Empty);
+                        block.Replace("</widerhigher>", string.Empty);
+                        value = $"[widerhigher]{block}[/widerhigher]";
                         break;
 
                     }
                 case "wider":
                     {
-                        string value8 = "<" + KeyWords + ">";
+                        string openTag = "<" + KeyWords + ">";
                         int j = I;
-                        StringBuilder stringBuilder3 = new StringBuilder();
-                        stringBuilder3.Append(Original[I].Substring(Original[I].IndexOf(value8) + value8.Length));
+                        StringBuilder block = new StringBuilder();
+                        block.Append(Original[I].Substring(Original[I].IndexOf(openTag) + openTag.Length));
                         while (!Original[j].Contains("</Wider>"))
                         {
                             j += 1;
-                            stringBuilder3.AppendLine().Append(Original[j]);
+                            block.AppendLine().Append(Original[j]);
                         }
                         for (int k = I + 1; k <= j; k++) Original[k] = string.Empty;
-                        stringBuilder3.Replace("</Wider>", string.Empty);
-                        stringBuilder3.Replace("</wider>", string.Empty);
-                        value = $"[wider]{stringBuilder3.ToString()}[/wider]";
+                        block.Replace("</Wider>", string.Empty);
+                        block.Replace("</wider>", string.Empty);
+                        value = $"[wider]{block}[/wider]";
                         break;
                     }
                 case "inversion":
                     {
-                        string value8 = "<" + KeyWords + ">";
-                        string value9 = "</Inversion>";
-                        int num2 = Original[I].IndexOf(value8) + value8.Length;
-                        int num3 = Original[I].IndexOf(value9);
-                        string s = Original[I].Substring(num2, num3 - num2);
-                        value = $"[inversion]{s.ToString()}[/inversion]";
-                        if (num3 + value9.Length < Original[I].Length)
+                        string openTag = "<" + KeyWords + ">";
+                        string closeTag = "</Inversion>";
+                        int textStart = Original[I].IndexOf(openTag) + openTag.Length;
+                        int closeAt = Original[I].IndexOf(closeTag);
+                        string text = Original[I].Substring(textStart, closeAt - textStart);
+                        value = $"[inversion]{text}[/inversion]";
+                        if (closeAt + closeTag.Length < Original[I].Length)
                         {
-                            value += Original[I].Substring(num3 + value9.Length);
+                            value += Original[I].Substring(closeAt + closeTag.Length);
                         }
                         break;
 
                     }
                 case "barcode":
                     {
-                        ulong num4 = ThisBill.TotalDokladNumber;
-                        string data = num4.ToString();
+                        string data = ThisBill.TotalDokladNumber.ToString();
                         if (this.PrinterType.Equals("varos", StringComparison.OrdinalIgnoreCase))
                         {
-                            string remainingLength = "";
-                            string realData = $"{remainingLength}{((char)(data.Length + 2)).ToString()}" + "{B" + data;
+                            string realData = (char)(data.Length + 2) + "{B" + data;
                             if (realData.Contains("\u0003")) realData = realData.Replace("\u0003", "^3");
                             value = $"\u001BF{realData}\u0003";
                         }
                         else if (this.PrinterType.Equals("ekasavaroseft4000", StringComparison.OrdinalIgnoreCase))
                         {
-                            string v1 = $"^b4";
-                            num4 = ThisBill.TotalDokladNumber;
-                            string v2 = num4.ToString();
-                            string v3 = $"^k";
-                            value = v1 + v2 + v3;
+                            value = "^b4" + data + "^k";
                         }
                         else
                             value = $"[barcode]{data}[/barcode]";
@@ -492,7 +485,7 @@ namespace txtToReceiptFomat
 
                     }
                 case "qrcode":
-                    value = $"[qrcode]{para2}[/qrcode]";
+                    value = $"[qrcode]{parameter}[/qrcode]";
                     break;
                 case "okp":
                     value = "[OKP]";
@@ -505,9 +498,9 @@ namespace txtToReceiptFomat
                     break;
                 case "dokladnumber":
                     if (WhiteSpase > 0)
-                        value = $"{GetSetting.ParagonID}".Substring(6).PadLeft(WhiteSpase, ' ');
+                        value = $"{Setting.ParagonID}".Substring(6).PadLeft(WhiteSpase, ' ');
                     else if (WhiteSpase < 0)
-                        value = $"{GetSetting.ParagonID}".Substring(6).PadRight(Math.Abs(WhiteSpase), ' ');
+                        value = $"{Setting.ParagonID}".Substring(6).PadRight(Math.Abs(WhiteSpase), ' ');
                     break;
                 case "dunumber":
                     if (WhiteSpase > 0)
