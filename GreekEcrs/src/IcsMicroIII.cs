@@ -219,9 +219,9 @@ namespace GreekEcrs
                 }
                 catch (Exception ex)
                 {
-                    using (var ErrorLoger = new ErrorLoger())
+                    using (var errorLoger = new ErrorLoger())
                     {
-                        ErrorLoger.Log("Failed to delete Output file", ex);
+                        errorLoger.Log("Failed to delete Output file", ex);
                     }
 
                     Thread.Sleep(1000);
@@ -257,19 +257,16 @@ namespace GreekEcrs
 
         private void AddPayment(BillInfo bill, StringBuilder stringBuilder)
         {
-            var paymentType = PaymentType.Null;
             // For cash, the amount tendered (Prijem) is sent rather than the bill total. For a
             // split payment, the card line carries the total minus the cash part. Any other pay
             // way adds no payment line.
             if (bill.Payway == Payways.Hotovost)
             {
-                paymentType = PaymentType.Cash;
-                stringBuilder.AppendLine(Pay(paymentType, 1, bill.Prijem));
+                stringBuilder.AppendLine(Pay(PaymentType.Cash, 1, bill.Prijem));
             }
             else if (bill.Payway == Payways.Karta)
             {
-                paymentType = PaymentType.Card;
-                stringBuilder.AppendLine(Pay(paymentType, 1, bill.Billsuma(bill.isWipe)));
+                stringBuilder.AppendLine(Pay(PaymentType.Card, 1, bill.Billsuma(bill.isWipe)));
             }
             else if (bill.Payway == Payways.Hotovost_a_Karta)
             {
@@ -284,7 +281,7 @@ namespace GreekEcrs
             stringBuilder.AppendLine("\"resFile:\" output.prn");
             stringBuilder.AppendLine("\"tag:\" Table#" + TableName);
             stringBuilder.AppendLine("\"tbo\" " + TableName);
-            bool flag = false;
+            bool anyItemSent = false;
             foreach (DataRow row in bill.GoodsListForStore(bill.isWipe).Rows)
             {
                 // Rows flagged primaryPackage are left out of the table order. A null flag counts
@@ -311,12 +308,12 @@ namespace GreekEcrs
 
                     // Only a row that is actually sent marks the order as non-empty. An order with
                     // no such rows writes nothing and returns 0.
-                    flag = true;
+                    anyItemSent = true;
                 }
             }
 
             stringBuilder.AppendLine("\"tbc\" " + TableName);
-            if (flag)
+            if (anyItemSent)
             {
                 return WriteToFile(stringBuilder);
             }
@@ -338,9 +335,9 @@ namespace GreekEcrs
                 }
                 catch (Exception ex)
                 {
-                    using (var ErrorLoger = new ErrorLoger())
+                    using (var errorLoger = new ErrorLoger())
                     {
-                        ErrorLoger.Log("Failed to delete Output file", ex);
+                        errorLoger.Log("Failed to delete Output file", ex);
                     }
 
                     Thread.Sleep(1000);
@@ -348,8 +345,6 @@ namespace GreekEcrs
 
                 if (stopWatch.Elapsed > TimeSpan.FromSeconds(10))
                     return 9401;
-
-                var flag = file.Exists;
             }
 
             using (var streamWriter = new StreamWriter(Setting.VarosTMAddress, false, Encoding.Default))
@@ -397,16 +392,13 @@ namespace GreekEcrs
             stringBuilder.AppendLine("\"resFile:\" output.prn");
             stringBuilder.AppendLine("\"tag:\" Table#" + TableName);
             stringBuilder.AppendLine("\"tbo\" " + TableName);
-            PaymentType paymentType = PaymentType.Null;
             if (payways == Payways.Karta)
             {
-                paymentType = PaymentType.Card;
-                stringBuilder.AppendLine(Pay(paymentType, 1, Suma));
+                stringBuilder.AppendLine(Pay(PaymentType.Card, 1, Suma));
             }
             else
             {
-                paymentType = PaymentType.Cash;
-                stringBuilder.AppendLine(Pay(paymentType, 1, Suma));
+                stringBuilder.AppendLine(Pay(PaymentType.Cash, 1, Suma));
             }
 
             stringBuilder.AppendLine("\"to\" " + TableName);

@@ -18,24 +18,24 @@ namespace GreekEcrs
 
         public int PrintReciept(ref BillInfo bill, bool MergeItems, string Signature = "", bool updateNumbers = true)
         {
-            // Names that start with digits are reworked below. regex2 strips the punctuation
+            // Names that start with digits are reworked below. punctuation strips the characters
             // listed in it out of item names before printing.
-            Regex regex = new Regex("^\\d+");
-            Regex regex2 = new Regex("[-#/\\\\@$%\\^&!*()']+");
+            Regex leadingDigits = new Regex("^\\d+");
+            Regex punctuation = new Regex("[-#/\\\\@$%\\^&!*()']+");
             foreach (DataRow dataRow in bill.GoodsListForStore(bill.isWipe).Rows)
             {
                 string text = ShardMethods.FormatNazov(dataRow["nazov"].ToString());
-                MatchCollection matchCollection = regex2.Matches(text);
-                if (matchCollection.Count > 0)
+                MatchCollection matches = punctuation.Matches(text);
+                if (matches.Count > 0)
                 {
-                    foreach (Match match in matchCollection)
+                    foreach (Match match in matches)
                     {
                         text = text.Replace(match.Value, string.Empty);
                     }
                 }
 
-                Match match2 = regex.Match(text);
-                if (match2.Success)
+                Match digits = leadingDigits.Match(text);
+                if (digits.Success)
                 {
                     // A short name is kept whole behind the "ΕΙΔΗ" prefix. A long name loses
                     // everything before its first space; the space itself is kept. Otherwise only
@@ -50,7 +50,7 @@ namespace GreekEcrs
                     }
                     else
                     {
-                        text = text.Replace(match2.Value, string.Empty);
+                        text = text.Replace(digits.Value, string.Empty);
                     }
                 }
 
