@@ -36,7 +36,7 @@ namespace ShelvesManager
                 for (int i = 0; i < rowCount; i++)
                 {
                     DataRow dataRow = dataTable.Rows[i];
-                    IRow dataRowt = sh.CreateRow(i + 1);
+                    IRow sheetRow = sh.CreateRow(i + 1);
                     //Đối với hình ảnh ta phải tạo cột picture
                     for (int j = 1; j < columnCount; j++)
                     {
@@ -45,16 +45,16 @@ namespace ShelvesManager
                         switch (dataRow[j] == DBNull.Value ? TypeCode.DBNull : Type.GetTypeCode(dataTable.Columns[j].DataType))
                         {
                             case TypeCode.Boolean:
-                                dataRowt.CreateCell(j).SetCellValue((bool)dataRow[j]);
+                                sheetRow.CreateCell(j).SetCellValue((bool)dataRow[j]);
                                 break;
                             // Single and Decimal become numeric cells through double; every other
                             // type, Int32 and Double included, is written as text.
                             case TypeCode.Single:
                             case TypeCode.Decimal:
-                                dataRowt.CreateCell(j).SetCellValue(Convert.ToDouble(dataRow[j]));
+                                sheetRow.CreateCell(j).SetCellValue(Convert.ToDouble(dataRow[j]));
                                 break;
                             default:
-                                dataRowt.CreateCell(j).SetCellValue(dataRow[j].ToString());
+                                sheetRow.CreateCell(j).SetCellValue(dataRow[j].ToString());
                                 break;
                         }
                     }
@@ -63,14 +63,14 @@ namespace ShelvesManager
                     if (dataRow["Picture"] != System.DBNull.Value)
                     {
                         //tạo rect trong bảng vừa tạo với vị trí i
-                        XSSFClientAnchor xSSFClientAnchor = new XSSFClientAnchor(100, 80, 5120, 1600, 0, i + 1, 0, i + 1);
-                        xSSFClientAnchor.AnchorType = AnchorType.MoveDontResize;
+                        XSSFClientAnchor anchor = new XSSFClientAnchor(100, 80, 5120, 1600, 0, i + 1, 0, i + 1);
+                        anchor.AnchorType = AnchorType.MoveDontResize;
                         int pictureIndex = LoadImage((Image)dataRow["Picture"], wb);
-                        XSSFPicture xSSFPicture = (XSSFPicture)patriarch.CreatePicture(xSSFClientAnchor, pictureIndex);
-                        xSSFPicture.LineStyle = LineStyle.DashDotGel;
-                        xSSFPicture.Resize(1, 1);
+                        XSSFPicture picture = (XSSFPicture)patriarch.CreatePicture(anchor, pictureIndex);
+                        picture.LineStyle = LineStyle.DashDotGel;
+                        picture.Resize(1, 1);
                         //Set new cell size
-                        dataRowt.Height = 1600;
+                        sheetRow.Height = 1600;
                         sh.SetColumnWidth(0, 5120d);
                     }
 
