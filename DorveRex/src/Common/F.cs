@@ -44,8 +44,8 @@ namespace Common {
         private Font textFont = new Font("Arial", 9f, FontStyle.Regular);
         private string sData = "";
         private float supSpace = 16;
-        private float i = 1;
-        private float n = 2;
+        private float interCharGap = 1;
+        private float wideNarrowRatio = 2;
         private bool showStartStopInText = true;
         private int bearerBar;
         private float bearerBarHori, bearerBarVert;
@@ -90,8 +90,8 @@ namespace Common {
         public void setTextFont(Font value) { textFont = value; }
         public void setSData(string value) { sData = value; }
         public void setSupSpace(float value) { supSpace = value; }
-        public void setI(float value) { i = value; }
-        public void setN(float value) { n = value; }
+        public void setI(float value) { interCharGap = value; }
+        public void setN(float value) { wideNarrowRatio = value; }
         public void setShowStartStopInText(bool value) { showStartStopInText = value; }
         public void setBearerBar(int value) { bearerBar = value; }
         public void setBearerBarHori(float value) { bearerBarHori = value; }
@@ -385,8 +385,8 @@ namespace Common {
                     var chars = new[] { 11 }.Concat(body.Select(c => c == '-' ? 10 : c - '0')).Concat(new[] { 11 }).ToList();
                     for (int k = 0; k < chars.Count; k++) {
                         var pattern = CODE11[chars[k]];
-                        for (int e = 0; e < 5; e++) Add(elements, e % 2 == 0, pattern[e] == '1' ? n : 1);
-                        if (k < chars.Count - 1) Add(elements, false, i);
+                        for (int e = 0; e < 5; e++) Add(elements, e % 2 == 0, pattern[e] == '1' ? wideNarrowRatio : 1);
+                        if (k < chars.Count - 1) Add(elements, false, interCharGap);
                     }
                     return elements;
                 }
@@ -395,12 +395,12 @@ namespace Common {
                     // optional mod 10 check.
                     if (!AllDigits(text)) throw InvalidData();
                     human = addCheckSum ? text + Mod10(text) : text;
-                    foreach (var w in "110") { Add(elements, true, w == '1' ? n : 1); Add(elements, false, 1); }
+                    foreach (var w in "110") { Add(elements, true, w == '1' ? wideNarrowRatio : 1); Add(elements, false, 1); }
                     foreach (var digit in human) {
-                        foreach (var w in TWO_OF_FIVE[digit - '0']) { Add(elements, true, w == '1' ? n : 1); Add(elements, false, 1); }
-                        elements[elements.Count - 1].setModuleWidth(i);
+                        foreach (var w in TWO_OF_FIVE[digit - '0']) { Add(elements, true, w == '1' ? wideNarrowRatio : 1); Add(elements, false, 1); }
+                        elements[elements.Count - 1].setModuleWidth(interCharGap);
                     }
-                    foreach (var w in "101") { Add(elements, true, w == '1' ? n : 1); Add(elements, false, 1); }
+                    foreach (var w in "101") { Add(elements, true, w == '1' ? wideNarrowRatio : 1); Add(elements, false, 1); }
                     elements.RemoveAt(elements.Count - 1);
                     return elements;
                 }
@@ -640,7 +640,7 @@ namespace Common {
                 int run = 1;
                 while (k + run <= end && modules[k + run] == modules[k]) run++;
                 bool interval = gap > 0 && elements.Count % gap == gap - 1;
-                Add(elements, modules[k], interval ? i : twoWidth ? (run == 1 ? 1 : n) : run);
+                Add(elements, modules[k], interval ? interCharGap : twoWidth ? (run == 1 ? 1 : wideNarrowRatio) : run);
                 k += run;
             }
             return elements;
