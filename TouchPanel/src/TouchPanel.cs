@@ -29,7 +29,7 @@ namespace TouchPanel
             String KeyValue = numId.Name;
             // The key text is the part of the control name after the first underscore, so "num_8"
             // sends "8". Renaming a digit key changes what it types.
-            ActionModel.numberPadactions((Label)sender, NumbericpadAction.MouseClick, KeyValue.Substring(KeyValue.IndexOf("_") + 1));
+            ActionModel.numberPadactions(numId, NumbericpadAction.MouseClick, KeyValue.Substring(KeyValue.IndexOf("_") + 1));
         }
 
         private void Num_dot_Click(object sender, EventArgs e)
