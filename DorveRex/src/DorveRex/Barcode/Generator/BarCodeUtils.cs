@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Drawing;
 using System.Collections.Specialized;
+using Common;
 
 namespace DorveRex.Barcode.Generator
 {
@@ -21,13 +22,13 @@ namespace DorveRex.Barcode.Generator
             switch (unit)
             {
                 case GraphicsUnit.Pixel:
-                    return 0;
+                    return UnitConverter.UnitOfMeasure_Pixel;
                 case GraphicsUnit.Cm:
-                    return 1;
+                    return UnitConverter.UnitOfMeasure_CM;
                 case GraphicsUnit.Inch:
-                    return 2;
+                    return UnitConverter.UnitOfMeasure_Inch;
                 default:
-                    return 0;
+                    return UnitConverter.UnitOfMeasure_Pixel;
             }
         }
 
