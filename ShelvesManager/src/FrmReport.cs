@@ -377,7 +377,7 @@ namespace ShelvesManager
                 // The worker thread reads a copy of the grid's table, which the UI may change while
                 // the loop below keeps it responsive.
                 var table = Datasource?.Copy();
-                var list_wait = Task.Run(() =>
+                var exportTask = Task.Run(() =>
                 {
                     var CExcel = new CreateExcelWIthNPOI();
                     CExcel.CreateExcel(table, saveFileDialog.FileName);
@@ -390,15 +390,15 @@ namespace ShelvesManager
                 // The export runs on a worker thread while this loop keeps pumping window
                 // messages. Without DoEvents the UI thread would block here and the form and the
                 // "Running" window would stop repainting until the file was written.
-                while (!list_wait.IsCompleted)//如果导出没有完成，循环一直进行
+                while (!exportTask.IsCompleted)//如果导出没有完成，循环一直进行
                 {
                     // The loop only ends when the task completes, whether the write succeeds or
                     // throws. A failed export closes the progress window, then says why.
                     Application.DoEvents();//没有此代码则界面假死！
                 }
                 run.Close();
-                if (list_wait.IsFaulted)
-                    MessageBox.Show($"导出失败：{list_wait.Exception.GetBaseException().Message}", "Excel", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                if (exportTask.IsFaulted)
+                    MessageBox.Show($"导出失败：{exportTask.Exception.GetBaseException().Message}", "Excel", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }
